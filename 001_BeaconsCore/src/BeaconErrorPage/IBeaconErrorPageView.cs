@@ -1,0 +1,7 @@
+namespace Beacons.Core.ViewModels.BeaconErrorPage
+{
+    public interface IBeaconErrorPageView
+    {
+        void Cancel();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Beacons.Core.Models
+{
+    public class AppointmentsRequestResult
+    {
+        public AppointmentDTO[] Data { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Beacons.Core.Models
+{
+    public class ChatMessagesRequest
+    {
+        public long PositionId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Beacons.Core.Models
+{
+    public class ChatMessagesRequestResult
+    {
+        public ChatMessageDTO[] Messages { get; set; }
+    }
+}

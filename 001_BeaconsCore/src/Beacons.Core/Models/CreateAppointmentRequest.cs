@@ -1,0 +1,14 @@
+namespace Beacons.Core.Models
+{
+    public class CreateAppointmentRequest
+    {
+        public CustomerDTO Customer { get; set; }
+        public ServiceTimeDTO Time { get; set; }
+        public long[] ServicesIds { get; set; }
+        public int LineId { get; set; }
+        public string Comment { get; set; }
+        public string StaffComment { get; set; }
+
+        public int ParticipantsNumber { get; set; }
+    }
+}

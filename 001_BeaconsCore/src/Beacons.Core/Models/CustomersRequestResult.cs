@@ -1,0 +1,7 @@
+namespace Beacons.Core.Models
+{
+    public class CustomersRequestResult
+    {
+        public CustomerDTO[] Data { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Beacons.Core.Models
+{
+    public class DeleteAppointmentRequest
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Beacons.Core.Models
+{
+    public class ServiceDateTimesRequestResult
+    {
+        public ServiceDateTimeDTO[] Data { get; set; }
+    }
+}

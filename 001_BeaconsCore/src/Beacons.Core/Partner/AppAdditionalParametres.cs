@@ -1,0 +1,7 @@
+namespace Beacons.Core
+{
+    public static class AppAdditionalParametres
+    {
+        public static bool MixedLinesSupported = true;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Beacons.Core.ViewModels.BluetoothBlockPage
+{
+    public interface IBluetoothBlockPageView
+    {
+        void TurnOnBluetooth();
+
+        void Cansel();
+    }
+}

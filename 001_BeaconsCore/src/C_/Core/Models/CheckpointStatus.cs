@@ -1,0 +1,11 @@
+namespace Beacons.Core.Models
+{
+	public enum CheckpointStatus
+	{
+		Starting,
+		Started,
+		Paused,
+		Finishing,
+		Finished,
+	}
+}

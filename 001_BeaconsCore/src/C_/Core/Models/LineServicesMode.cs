@@ -1,0 +1,9 @@
+namespace Beacons.Core.Models
+{
+	public enum LineServicesMode
+	{
+		None,
+		SimpleList,
+		Catalog,
+	}
+}

@@ -1,0 +1,8 @@
+namespace Beacons.Core.Servicies
+{
+	public enum AvailabilityType
+	{
+		ImComing,
+		ImUnavailable
+	}
+}

@@ -1,0 +1,10 @@
+namespace Beacons.Core.Servicies
+{
+	public enum CodeReceiptType
+	{
+		ClickOnCode,
+		EntryCode,
+		Scan,
+		NFC,
+	}
+}

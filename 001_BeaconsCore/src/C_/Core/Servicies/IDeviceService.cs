@@ -1,0 +1,8 @@
+namespace Beacons.Core.Servicies
+{
+	public interface IDeviceService
+	{
+		string DeviceId { get; }
+		void Initialize();
+	}
+}

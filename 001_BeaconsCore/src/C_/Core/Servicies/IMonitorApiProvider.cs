@@ -1,0 +1,9 @@
+using System.Threading;
+
+namespace Beacons.Core.Servicies
+{
+	public interface IMonitorApiProvider
+	{
+		IMonitoringApi GetRequestApiService(CancellationToken token);
+	}
+}

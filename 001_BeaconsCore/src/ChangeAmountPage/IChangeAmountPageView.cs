@@ -1,0 +1,9 @@
+namespace Beacons.Core.ViewModels.ChangeAmountPage
+{
+    public interface IChangeAmountPageView
+    {
+        void Close();
+
+        void ShowError(string message);
+    }
+}

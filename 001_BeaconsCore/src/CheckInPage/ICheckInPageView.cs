@@ -1,0 +1,7 @@
+namespace Beacons.Core.ViewModels.CheckInPage
+{
+    public interface ICheckInPageView
+    {
+        void GoBack();
+    }
+}

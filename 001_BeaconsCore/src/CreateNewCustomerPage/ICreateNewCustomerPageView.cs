@@ -1,0 +1,7 @@
+namespace Beacons.Core.ViewModels.CreateNewCustomerPage
+{
+    public interface ICreateNewCustomerPageView
+    {
+        void CloseAllAfterAppoitments();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Beacons.Core.ViewModels.EnterEmailPage
+{
+    public interface IEnterEmailPageView
+    {
+        void Close();
+
+        void ShowInProgressMessage(string message);
+
+        void HideInProgressMessage();
+    }
+}

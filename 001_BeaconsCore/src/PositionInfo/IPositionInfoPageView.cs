@@ -1,0 +1,9 @@
+namespace Beacons.Core.ViewModels.PositionInfo
+{
+    public interface IPositionInfoPageView
+    {
+        void Close();
+
+        void OpenPositionActionsPage(PositionActions.PositionActionsPageVM viewModel);
+    }
+}

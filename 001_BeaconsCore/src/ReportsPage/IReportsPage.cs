@@ -1,0 +1,7 @@
+namespace Beacons.Core.ViewModels.ReportsPage
+{
+    public interface IReportsPage
+    {
+        void ShowAppoitmentsPage(Beacons.Core.ViewModels.AppointmentsPage.AppointmentsPageVM viewModel);
+    }
+}

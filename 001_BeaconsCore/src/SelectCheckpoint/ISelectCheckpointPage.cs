@@ -1,0 +1,7 @@
+namespace Beacons.Core.ViewModels.SelectCheckpoint
+{
+    public interface ISelectCheckpointPageView
+    {
+        void Close();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Beacons.Core.ViewModels.TerminalPaperRollOutPage
+{
+    public interface ITerminalPaperRollOutPageView
+    {
+        void Close();
+    }
+}

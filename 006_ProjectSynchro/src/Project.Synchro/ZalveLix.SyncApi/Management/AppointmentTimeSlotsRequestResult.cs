@@ -1,0 +1,7 @@
+namespace ZalveLix.SyncApi.Management
+{
+    public class AppointmentTimeSlotsRequestResult
+    {
+        public TimeSlot[] TimeSlots { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZalveLix.SyncApi.Management
+{
+    public class AppointmentsRequestResult
+    {
+        public Appointment[] Appointments { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZalveLix.SyncApi.Management
+{
+    public class VendorRefusesRequest
+    {
+        public long StoreId { get; set; }
+        public long LineId { get; set; }
+        public long CheckpointId { get; set; }
+        public int Delay { get; set; }
+    }
+}
