@@ -64,9 +64,9 @@ namespace Beacons.Core.Servicies
     {
         void Vibrate(int count);
 
-        void PlayOnTimeSound(int count);
+        void PlayOnTimeSound(int count = 1);
 
-        void PlayLateSound(int count);
+        void PlayLateSound(int count = 1);
 
         void PlayInAdvanceSound();
 
@@ -84,7 +84,8 @@ namespace Beacons.Core.Servicies
         OneByOne,
         GroupManagement,
         ControlLastVisitor,
-        NightClub
+        NightClub,
+        Notification
     }
 
     public enum SoundType

@@ -51,6 +51,14 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage
         ManualFinished,
         AutoFinished,
         Leaved,
-        Removed
+        Removed,
+        Processing,
+        Pending,
+        Approved,
+        ApproveCanceled,
+        Refused,
+        Unavailable,
+        ImComibg,
+        Served
     }
 }

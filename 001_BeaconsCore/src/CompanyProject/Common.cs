@@ -26,13 +26,13 @@ namespace System
 {
     public static class Api
     {
-        public static Task<T> Request<T>(Func<IMonitoringApi, Task<T>> request, CancellationToken token)
+        public static Task<T> Request<T>(Func<IMonitoringApi, Task<T>> request, CancellationToken token = default)
         {
             var api = Service<IMonitorApiProvider>.GetInstance().GetRequestApiService(token);
             return request(api);
         }
 
-        public static Task Request(Func<IMonitoringApi, Task> request, CancellationToken token)
+        public static Task Request(Func<IMonitoringApi, Task> request, CancellationToken token = default)
         {
             var api = Service<IMonitorApiProvider>.GetInstance().GetRequestApiService(token);
             return request(api);
@@ -234,7 +234,7 @@ namespace System
                 case InvalidStateReason.Line_QueueAlreadyStarted:
                     return LanguagePackExtentionMessage.Translate(Language, TranslationKey.LineIsNotAvailable);
                 case InvalidStateReason.Position_IsAlreadyInQueue:
-                    return "Appointment TimeSlot In Past";
+                    return LanguagePackExtentionMessage.Translate(Language, TranslationKey.Monitoring_ErrorHelper_PositionIsAlreadyInQueue);
                 case InvalidStateReason.TimeSlot_IsNotFree:
                     return "TimeSlot Is Not Free";
                 default:

@@ -21,11 +21,11 @@ namespace Beacons.Core.ViewModels.SetAmountPage
         internal TerminalDTO TerminalData { get; private set; }
         internal Action ShowError { get; private set; }
 
-        public SetAmountPageVM(TerminalDTO data, ElementType type, Action showError)
+        public SetAmountPageVM(TerminalDTO data, ElementType type, Action onLoadingError)
         {
             TerminalData = data;
             Type = type;
-            ShowError = showError;
+            ShowError = onLoadingError;
             SetFullButton = new MultiLanguageButton
             {
                 Key = TranslationKey.Monitoring_Terminal_SetAsFull

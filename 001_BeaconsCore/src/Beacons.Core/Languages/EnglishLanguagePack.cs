@@ -347,6 +347,29 @@ namespace Beacons.Core.Languages
             this[TranslationKey.CheckpointMonitoringSettings_ReadCodeWithCamera] = "Read QR codes with smartphone camera";
             this[TranslationKey.CheckpointMonitoringSettings_ParticipantsNumber] = "Number of participants in memory: {0}";
             this[TranslationKey.CheckpointMonitoringSettings_LastSyncDate] = "Last sync: {0}";
+
+            this[TranslationKey.Checkpoint_NewVisitor_Title] = "New visitor";
+            this[TranslationKey.NightClub_NewVisitor_Title] = "Add a visitor";
+            this[TranslationKey.JoinModeChoice_Title] = "Join mode";
+            this[TranslationKey.JoinModeChoice_NightClubTitle] = "How to call the visitor";
+            this[TranslationKey.Monitoring_BottomsButtons_SelectCustomer] = "Select customer";
+            this[TranslationKey.Monitoring_BottomsButtons_Update] = "Update";
+            this[TranslationKey.Monitoring_CheckPointMonitoringPage_PositionScreen_FinishButton] = "Finish service";
+            this[TranslationKey.Monitoring_CheckPointMonitoringPage_PositionScreen_RemoveButton] = "Remove from the line";
+            this[TranslationKey.Monitoring_CheckpointMonitoring_HoldReservation] = "Hold the reservation";
+            this[TranslationKey.Monitoring_ComplexReservationCode_InvalidQrCodeFormat] = "The QR code of the booking {0} has an unknown format";
+            this[TranslationKey.Monitoring_ErrorHelper_AppointmentTimeSlotInPast] = "The time range of the booking {0} is already over ({1})";
+            this[TranslationKey.Monitoring_ErrorHelper_TimeSlotIsNotFree] = "The time range of the booking {0} is not free";
+            this[TranslationKey.Monitoring_ErrorHelper_PositionIsAlreadyInQueue] = "The visitor is already in the line";
+            this[TranslationKey.Monitoring_NewVisitor_CodeTitle] = "Visitor code";
+            this[TranslationKey.Monitoring_NewVisitor_CodeTitle_NightClub] = "Reservation code";
+            this[TranslationKey.Monitoring_NewVisitor_InvalidQr] = "The QR code of the booking {0} is not valid";
+            this[TranslationKey.Monitoring_PositionWasServiced] = "The booking {0} is in service since {1}";
+            this[TranslationKey.Monitoring_Qr_Code_Not_Of_This_Type] = "The QR code of the booking {0} is not of this type";
+            this[TranslationKey.NightClubCheckpoint_DialIn] = "Let in";
+            this[TranslationKey.NightClubCheckpoint_RemoveCustomerFromLine] = "Remove the visitor from the line";
+            this[TranslationKey.SelectAvailabilityDuration_YouAreUnavailbleForThe] = "You are unavailable for:";
+            this[TranslationKey.SelectAvailabilityDuration_YouHaveTimeUntilYourTurn] = "You have time until your turn:";
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using Beacons.Core.State;
 using System;
 using System.Collections.Generic;
 

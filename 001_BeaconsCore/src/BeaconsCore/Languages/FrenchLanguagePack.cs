@@ -364,6 +364,29 @@ namespace Beacons.Core.Languages
             this[TranslationKey.CheckpointMonitoringSettings_ReadCodeWithCamera] = "Lire les QR codes avec le caméra du téléphone";
             this[TranslationKey.CheckpointMonitoringSettings_ParticipantsNumber] = "Nombre de participants en memoire : {0}";
             this[TranslationKey.CheckpointMonitoringSettings_LastSyncDate] = "Dernière synchronisation : {0}";
+
+            this[TranslationKey.Checkpoint_NewVisitor_Title] = "Nouveau visiteur";
+            this[TranslationKey.NightClub_NewVisitor_Title] = "Ajouter un visiteur";
+            this[TranslationKey.JoinModeChoice_Title] = "Mode d'inscription";
+            this[TranslationKey.JoinModeChoice_NightClubTitle] = "Comment appeler le visiteur";
+            this[TranslationKey.Monitoring_BottomsButtons_SelectCustomer] = "Choisir le client";
+            this[TranslationKey.Monitoring_BottomsButtons_Update] = "Mettre à jour";
+            this[TranslationKey.Monitoring_CheckPointMonitoringPage_PositionScreen_FinishButton] = "Terminer le service";
+            this[TranslationKey.Monitoring_CheckPointMonitoringPage_PositionScreen_RemoveButton] = "Supprimer de la file";
+            this[TranslationKey.Monitoring_CheckpointMonitoring_HoldReservation] = "Mettre la réservation en attente";
+            this[TranslationKey.Monitoring_ComplexReservationCode_InvalidQrCodeFormat] = "Le QR code de la réservation {0} a un format inconnu";
+            this[TranslationKey.Monitoring_ErrorHelper_AppointmentTimeSlotInPast] = "Le créneau de la réservation {0} est déjà passé ({1})";
+            this[TranslationKey.Monitoring_ErrorHelper_TimeSlotIsNotFree] = "Le créneau de la réservation {0} n'est pas libre";
+            this[TranslationKey.Monitoring_ErrorHelper_PositionIsAlreadyInQueue] = "Le visiteur est déjà dans la file";
+            this[TranslationKey.Monitoring_NewVisitor_CodeTitle] = "Code du visiteur";
+            this[TranslationKey.Monitoring_NewVisitor_CodeTitle_NightClub] = "Code de réservation";
+            this[TranslationKey.Monitoring_NewVisitor_InvalidQr] = "Le QR code de la réservation {0} n'est pas valide";
+            this[TranslationKey.Monitoring_PositionWasServiced] = "La réservation {0} est en service depuis {1}";
+            this[TranslationKey.Monitoring_Qr_Code_Not_Of_This_Type] = "Le QR code de la réservation {0} n'est pas de ce type";
+            this[TranslationKey.NightClubCheckpoint_DialIn] = "Faire entrer";
+            this[TranslationKey.NightClubCheckpoint_RemoveCustomerFromLine] = "Retirer le visiteur de la file";
+            this[TranslationKey.SelectAvailabilityDuration_YouAreUnavailbleForThe] = "Vous êtes indisponible pendant :";
+            this[TranslationKey.SelectAvailabilityDuration_YouHaveTimeUntilYourTurn] = "Vous avez du temps avant votre tour :";
         }
     }
 }

@@ -410,6 +410,29 @@ namespace Beacons.Core.Languages
 			this[TranslationKey.CheckpointMonitoringSettings_ReadCodeWithCamera] = "Считывать QR код камерой смартфона";
 			this[TranslationKey.CheckpointMonitoringSettings_ParticipantsNumber] = "Количество посетителей в памяти: {0}";
 			this[TranslationKey.CheckpointMonitoringSettings_LastSyncDate] = "Последняя синхронизация: {0}";
+
+			this[TranslationKey.Checkpoint_NewVisitor_Title] = "Новый посетитель";
+			this[TranslationKey.NightClub_NewVisitor_Title] = "Добавить посетителя";
+			this[TranslationKey.JoinModeChoice_Title] = "Способ записи";
+			this[TranslationKey.JoinModeChoice_NightClubTitle] = "Как вызвать посетителя";
+			this[TranslationKey.Monitoring_BottomsButtons_SelectCustomer] = "Выбрать клиента";
+			this[TranslationKey.Monitoring_BottomsButtons_Update] = "Обновить";
+			this[TranslationKey.Monitoring_CheckPointMonitoringPage_PositionScreen_FinishButton] = "Завершить обслуживание";
+			this[TranslationKey.Monitoring_CheckPointMonitoringPage_PositionScreen_RemoveButton] = "Удалить из очереди";
+			this[TranslationKey.Monitoring_CheckpointMonitoring_HoldReservation] = "Отложить бронирование";
+			this[TranslationKey.Monitoring_ComplexReservationCode_InvalidQrCodeFormat] = "QR код бронирования {0} имеет неизвестный формат";
+			this[TranslationKey.Monitoring_ErrorHelper_AppointmentTimeSlotInPast] = "Время бронирования {0} уже прошло ({1})";
+			this[TranslationKey.Monitoring_ErrorHelper_TimeSlotIsNotFree] = "Время бронирования {0} уже занято";
+			this[TranslationKey.Monitoring_ErrorHelper_PositionIsAlreadyInQueue] = "Посетитель уже в очереди";
+			this[TranslationKey.Monitoring_NewVisitor_CodeTitle] = "Код посетителя";
+			this[TranslationKey.Monitoring_NewVisitor_CodeTitle_NightClub] = "Код бронирования";
+			this[TranslationKey.Monitoring_NewVisitor_InvalidQr] = "QR код бронирования {0} недействителен";
+			this[TranslationKey.Monitoring_PositionWasServiced] = "Бронирование {0} обслуживается с {1}";
+			this[TranslationKey.Monitoring_Qr_Code_Not_Of_This_Type] = "QR код бронирования {0} не этого типа";
+			this[TranslationKey.NightClubCheckpoint_DialIn] = "Впустить";
+			this[TranslationKey.NightClubCheckpoint_RemoveCustomerFromLine] = "Удалить посетителя из очереди";
+			this[TranslationKey.SelectAvailabilityDuration_YouAreUnavailbleForThe] = "Вы недоступны в течение:";
+			this[TranslationKey.SelectAvailabilityDuration_YouHaveTimeUntilYourTurn] = "У вас есть время до вашей очереди:";
 		}
 	}
 }

@@ -5,6 +5,7 @@ using Beacons.Core.ViewModels._common;
 using EnCore;
 using EnCore.Presentation;
 using EnCore.Presentation.Frames;
+using System;
 using System.Collections.ObjectModel;
 
 namespace Beacons.Core.ViewModels.SelectAppointmentCustomerPage

@@ -12,7 +12,7 @@ namespace System
     {
         private static ILanguageService _languageService => Service<ILanguageService>.GetInstance();
 
-        public static string Translate(this ILanguagePack self, TranslationKey translationKey, object[] parameters = null)
+        public static string Translate(this ILanguagePack self, TranslationKey translationKey, params object[] parameters)
         {
             var message = TranslateFromSessionLanguage(self, translationKey, parameters);
 
@@ -46,7 +46,7 @@ namespace System
             }
 
             var key = translationKey;
-            if (_languageService.CurrentLanguage.TryGetValue(key, out var value))
+            if (self.TryGetValue(key, out var value))
             {
                 return parameters?.Length > 0 ? value.FormatWith(parameters) : value;
             }

@@ -110,7 +110,7 @@ namespace Beacons.Core.Servicies.Fakes
                     LastName = "Smith",
                     Email = "elena@mail.com",
                     PhoneNumber = "123",
-                    Gender = Genders.Undefined
+                    Gender = 1
                 }
             };
         }

@@ -10,6 +10,8 @@ using Beacons.Core.Models;
 using ConnectionBase.Services;
 using EnCore;
 using ZalveLix.SyncApi.Management;
+using CreateAppointmentRequest = Beacons.Core.Models.CreateAppointmentRequest;
+using AppointmentsRequestResult = Beacons.Core.Models.AppointmentsRequestResult;
 using Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -170,7 +172,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return JsonConvert.DeserializeObject<RegisterPositionAtCheckpointRequestResult>(response.ResponseMessage);
 			}
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -194,7 +196,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -217,7 +219,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -240,7 +242,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -263,7 +265,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -286,7 +288,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return JsonConvert.DeserializeObject<CheckReservationCodeResultDTO>(response.ResponseMessage);
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -348,7 +350,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return JsonConvert.DeserializeObject<CreateAppointmentRequestResult>(response.ResponseMessage);
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -371,7 +373,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -393,7 +395,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -416,7 +418,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -436,7 +438,7 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -457,7 +459,7 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -478,7 +480,7 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -499,7 +501,7 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -523,7 +525,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return JsonConvert.DeserializeObject<ChatMessagesRequestResult>(response.ResponseMessage);
 			}
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -544,7 +546,7 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -565,7 +567,7 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -589,7 +591,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return JsonConvert.DeserializeObject<TimeSlotsRequestResult>(response.ResponseMessage);
 			}
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -610,10 +612,10 @@ namespace Beacons.Core.Servicies.Implementation
 			if (response.Succeeded)
 				SaveSid(response);
 
-			else if (response.RequestCancelReason == RequestCancelReason.CheckingError)
+			else if (response.RequestCancelReason == RequestCancelReason.ProxyFailed)
 				throw new ProxyServerException(response.Error);
 
-			else if (response.RequestCancelReason == RequestCancelReason.RequestException)
+			else if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed)
 				throw new HttpRequestException(response.Error);
 
 			else
@@ -955,7 +957,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -978,7 +980,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -1001,7 +1003,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return;
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);
@@ -1023,7 +1025,7 @@ namespace Beacons.Core.Servicies.Implementation
 				return JsonConvert.DeserializeObject<CheckpointDTO[]>(response.ResponseMessage);
 			}
 
-			if (response.RequestCancelReason == RequestCancelReason.RequestException || response.RequestCancelReason == RequestCancelReason.Timeout)
+			if (response.RequestCancelReason == RequestCancelReason.ConnectionFailed || response.RequestCancelReason == RequestCancelReason.Timeout)
 				throw new HttpRequestException(response.Error);
 
 			throw new Exception(response.Error);

@@ -3,7 +3,6 @@ using System.Linq;
 using Beacons.Core.Extentions;
 using Beacons.Core.Languages;
 using Beacons.Core.Models;
-using Beacons.Core.Monitoring;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels._common;
 using EnCore.Presentation.Frames;

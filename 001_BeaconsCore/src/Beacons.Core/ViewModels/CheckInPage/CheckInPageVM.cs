@@ -52,12 +52,19 @@ namespace Beacons.Core.ViewModels.CheckInPage
 		internal Action OnClosed { get; private set; }
 		internal Action OnAccepted { get; private set; }
 
-		public CheckInPageVM(CheckInType type, Action onClosed, Action onAccepted, 
-			int persons, String timeSlot, String code, String addInfoName,
-			String addInfoValue, String comment, string staffComment, Int32? minutes = null)
+		public CheckInPageVM(CheckInType type, Action onCancel, Action onContinue, IPosition position, Models.LineDTO line, Int32? minutes = null)
+			: this(type, onCancel, onContinue, position.PositionData.RegisteredPersonsQuantity, position.GetTimeString(line),
+				position.PositionData.ReservationCode, line.AdditionalFieldName, position.PositionData.AdditionalFieldValue,
+				position.PositionData.Comment, position.PositionData.StaffComment, minutes)
 		{
-			OnClosed = onClosed;
-			OnAccepted = onAccepted;
+		}
+
+		public CheckInPageVM(CheckInType type, Action onCancel, Action onContinue, 
+			int persons, String timeSlot, String code, String addInfoName = null,
+			String addInfoValue = null, String comment = null, string staffComment = null, Int32? minutes = null)
+		{
+			OnClosed = onCancel;
+			OnAccepted = onContinue;
 
 			TooLateIconIndicator = new IndicatorFrame();
 			TooEarlyIndicator = new IndicatorFrame();

@@ -1,14 +1,12 @@
 namespace Beacons.Core.ViewModels.CheckpointManagement
 {
     using System;
-    using Beacons.Core.Cache;
     using Beacons.Core.Languages;
     using Beacons.Core.Models;
     using Beacons.Core.ViewModels._common;
     using EnCore;
     using EnCore.Presentation;
     using EnCore.Presentation.Frames;
-    using global::Beacons.Core.ViewModels.Monitoring;
     using Servicies;
 
     public class CheckpointManagementPageVM : PageVM

@@ -22,7 +22,7 @@ namespace Beacons.Core.ViewModels.EnterEmailPage
         internal string Comment { get; private set; }
         internal long? TimeSlotId { get; private set; }
 
-        public EnterEmailPageVM(ILine line, string name, string surname, string language, int visitors, long[] servicesIds, long? timeSlotId, string comment)
+        public EnterEmailPageVM(ILine line, string name, string surname, string language, int visitors, long[] servicesIds, long? timeSlotId = null, string comment = null)
         {
             Line = line;
             Name = name;

@@ -20,7 +20,7 @@ namespace Beacons.Core.ViewModels.EnterPhoneNumber
         internal string Comment { get; private set; }
         internal long? TimeSlotId { get; private set; }
 
-        public EnterPhoneNumberPageVM(ILine line, string name, string surname, string language, int visitors, long[] servicesIds, long? timeSlotId, string comment)
+        public EnterPhoneNumberPageVM(ILine line, string name, string surname, string language, int visitors, long[] servicesIds, long? timeSlotId = null, string comment = null)
         {
             Line = line;
             Name = name;

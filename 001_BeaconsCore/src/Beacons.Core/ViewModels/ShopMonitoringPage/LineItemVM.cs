@@ -30,7 +30,7 @@ namespace Beacons.Core.ViewModels.ShopMonitoringPage
             Line = line;
             Name.Text = Line.LineData.Name;
             Description.Value = Line.LineData.Persons;
-            UnreadMessages.Value = Servicies.Application.Positions.Where(x => x.PositionData.LineId.ToString() == line.LineData.Id).Sum(x => x.PositionData.UnreadMessages);
+            UnreadMessages.Value = Application.Positions.Where(x => x.PositionData.LineId.ToString() == line.LineData.Id).Sum(x => x.PositionData.UnreadMessages);
         }
 
         public void UpdatePositionsCount()

@@ -14,7 +14,7 @@ namespace Beacons.Core.Servicies
 		ServiceDateTimeDTO[] ServiceDateTimes { get; }
 		Task LoadAppointments(DateTime date);
 		Task LoadServiceDateTimes(long[] servicesIds);
-		Task JoinLine(LineJoinMode joinMode, int visitorsCount, string phone, string email, string language, string name, string surname, long[] servicesIds, long? timeSlotId, string comment);
-		Task<TimeSlotDTO[]> LoadTimeSlots(int visitors, long[] servicesIds, string zipCode);
+		Task JoinLine(LineJoinMode joinMode, int visitorsCount, string phone, string email, string language, string name, string surname, long[] servicesIds, long? timeSlotId = null, string comment = null);
+		Task<TimeSlotDTO[]> LoadTimeSlots(int visitors, long[] servicesIds, string zipCode = null);
 	}
 }

@@ -7,6 +7,7 @@ using EnCore.SystemExtentions;
 using EnCore.SystemExtentions.Extensions;
 using ZalveLix.SyncApi;
 using ZalveLix.SyncApi.Management;
+using CreateAppointmentRequest = Beacons.Core.Models.CreateAppointmentRequest;
 using Models;
 using Newtonsoft.Json;
 

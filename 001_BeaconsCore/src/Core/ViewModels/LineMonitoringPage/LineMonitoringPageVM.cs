@@ -3,11 +3,9 @@ using EnCore.Presentation;
 using EnCore.Presentation.Frames;
 using Beacons.Core.ViewModels._common;
 using EnCore.SystemExtentions;
-using Beacons.Core.Backend;
 using EnCore;
 using Beacons.Core.Servicies;
 using Beacons.Core.Models;
-using Beacons.Core.Request;
 using Beacons.Core.Languages;
 using Beacons.Core.ViewModels.CheckpointMonitoringPage;
 

@@ -1,13 +1,7 @@
-using Beacons.Core.ConnectionLib.Responses;
 using Beacons.Core.Models;
-using Beacons.Core.Services;
-using Beacons.Core.ViewModels.Checkpoint;
 using Beacons.Core.ViewModels.CheckpointMonitoringPage;
-using ZalveLix.SyncApi.Customer.Responses;
 using ZalveLix.SyncApi.Management;
-using ZalveLix.SyncApi.Management.Responses;
-using ZalveLix.SyncApi.StationMonitor.Requests;
-using ZalveLix.SyncApi.StationMonitor.Responses;
+using CreateAppointmentRequest = Beacons.Core.Models.CreateAppointmentRequest;
 using Models;
 using System;
 using System.Linq;

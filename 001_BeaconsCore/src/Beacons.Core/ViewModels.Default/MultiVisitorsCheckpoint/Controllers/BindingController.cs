@@ -21,7 +21,6 @@ using Newtonsoft.Json;
 using EnCore.Timer;
 using ZalveLix.SyncApi.Management;
 using ConnectionBase;
-using Xamarin.Forms;
 using MainTimer = EnCore.Timer.Main;
 
 namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
@@ -338,7 +337,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                     {
                         HandleQrCodeScanResult(result, reservationCode).OnContinue(() => { });
                     }
-                    AppCenterManager.ReportIfNeededAndContinue(new ManyPositionsPerCodeException(reservationCode, orders.Count), additionalMessage: $"Reservation code: {reservationCode}; Positions number: {orders.Count}");
+                    AppCenterManager.ReportIfNeededAndContinue(new ManyPositionsPerCodeException(reservationCode, orders.Count), details: $"Reservation code: {reservationCode}; Positions number: {orders.Count}");
                 }
                 else if (orders.FirstOrDefault(x => x.PositionData.ReservationCode == reservationCode && x.PositionData.PositionState == PositionState.ServiceStarted) != null)
                 {
@@ -520,7 +519,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                     visitorsCount,
                     $"{positionStartTime.ToString("HH:mm")} - {positionStopTime.ToString("HH:mm")}",
                     code: code,
-                    delayTime: (int) ( (currentTime - positionStopTime).TotalMinutes + 0.4999 )
+                    minutes: (int) ( (currentTime - positionStopTime).TotalMinutes + 0.4999 )
                     ));
                 return;
             }
@@ -534,7 +533,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                     visitorsCount,
                     $"{positionStartTime.ToString("HH:mm")} - {positionStopTime.ToString("HH:mm")}",
                     code: code,
-                    delayTime: (int) ( (positionStartTime - currentTime).TotalMinutes + 0.4999 ) ));
+                    minutes: (int) ( (positionStartTime - currentTime).TotalMinutes + 0.4999 ) ));
                 return;
             }
             RegisterPosition(positionId, code);
@@ -555,7 +554,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                     onContinue: () => RegisterPosition(position),
                     position,
                     Frame.Line,
-                    delayTime: (int) ( (currentTime - timeSlotEnd).TotalMinutes + 0.4999 )
+                    minutes: (int) ( (currentTime - timeSlotEnd).TotalMinutes + 0.4999 )
                     ));
                 return;
             }
@@ -568,7 +567,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                     onContinue: () => RegisterPosition(position),
                     position,
                     Frame.Line,
-                    delayTime: (int) ( (timeSlotStart - currentTime).TotalMinutes + 0.4999 ) ));
+                    minutes: (int) ( (timeSlotStart - currentTime).TotalMinutes + 0.4999 ) ));
                 return;
             }
             RegisterPosition(position);

@@ -6,7 +6,6 @@ using Beacons.Core.Languages;
 using Beacons.Core.Models;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels._common;
-using Beacons.Core.ViewModels.ChatPage.Styles;
 using EnCore;
 using EnCore.System.Extensions;
 using EnCore.System.Linq;

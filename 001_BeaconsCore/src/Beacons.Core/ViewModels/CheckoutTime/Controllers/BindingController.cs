@@ -1,6 +1,5 @@
 using System;
 using Beacons.Core.Extentions;
-using Beacons.Core.Foundation;
 using Beacons.Core.Languages;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels.AvailableTime;

@@ -2,7 +2,6 @@ using System;
 using Beacons.Core.Extentions;
 using Beacons.Core.Languages;
 using Beacons.Core.Models;
-using Beacons.Core.Monitoring;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels.Confirmation;
 using EnCore;

@@ -1,10 +1,7 @@
 using Beacons.Core.Extentions;
 using Beacons.Core.Languages;
 using Beacons.Core.Models;
-using Beacons.Core.Resources;
 using Beacons.Core.Servicies;
-using Beacons.Core.Utils;
-using Beacons.Core.Utils.Extentions;
 using Beacons.Core.ViewModels.Confirmation;
 using EnCore.Presentation;
 using Models;

@@ -12,7 +12,6 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
     using Languages;
     using Servicies;
     using ZalveLix.SyncApi.Management;
-    using Debounce;
     using System.Text.RegularExpressions;
     using Extensions;
     using System.Linq;

@@ -23,15 +23,15 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
         {
             _lastShowPaperRollOut = default(DateTime);
             _needRepeatMessage = true;
-            this.Application.StartUpdateTerminals();
-            this.Application.CurrentTerminalsUpdated += UpdateTerminals;
+            Application.StartUpdateTerminals();
+            Application.CurrentTerminalsUpdated += UpdateTerminals;
         }
 
         private void UpdateTerminals()
         {
-            if (this.Application.CurrentTerminals != null)
+            if (Application.CurrentTerminals != null)
             {
-                var terminalDTOList = new List<TerminalDTO>(this.Application.CurrentTerminals);
+                var terminalDTOList = new List<TerminalDTO>(Application.CurrentTerminals);
                 foreach (TerminalDTO terminal in terminalDTOList)
                 {
                     if (terminal.IsEnable && HasWarning(terminal) && _needRepeatMessage && DateTime.Now - _lastShowPaperRollOut > TimeSpan.FromMinutes(10))

@@ -2,7 +2,6 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
 {
     using Beacons.Core.ViewModels._common;
     using Beacons.Core.ViewModels.ChatPage;
-    using Beacons.Core.ViewModels.PositionProlongPage;
     using Models;
     using EnCore;
     using EnCore.Presentation;

@@ -10,8 +10,6 @@ using Beacons.Core.ViewModels.Settings;
 using System.Collections.ObjectModel;
 using Beacons.Core.ViewModels._common;
 using EnCore.Presentation.Frames;
-using Beacons.Core.Server;
-using ZalveLix.SyncApi.DbModel;
 using Models;
 using Beacons.Core.Models;
 using System.Text.RegularExpressions;

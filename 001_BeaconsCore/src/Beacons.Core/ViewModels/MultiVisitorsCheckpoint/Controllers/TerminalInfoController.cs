@@ -8,7 +8,6 @@ using Beacons.Core.Models;
 using Beacons.Core.Servicies;
 using EnCore.BaseExceptions;
 using System.Net.Http;
-using Beacons.Core.ViewModels.TicketCutterImmitation;
 using Beacons.Core.ViewModels.TerminalPaperRollOutPage;
 using Beacons.Core.ViewModels.TerminalPage;
 

@@ -2,6 +2,7 @@ using EnCore.Presentation;
 using Beacons.Core.Models;
 using Beacons.Core.Languages;
 using Beacons.Core.Servicies;
+using System;
 
 namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
 {

@@ -5,7 +5,6 @@ using Beacons.Core.Languages;
 using Beacons.Core.Models;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels.Confirmation;
-using Beacons.Core.ViewModels.Monitoring;
 using EnCore.Presentation;
 using EnCore.Utils;
 using Servicies.Implementation;

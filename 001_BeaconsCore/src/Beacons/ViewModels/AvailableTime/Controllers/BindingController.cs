@@ -1,6 +1,5 @@
 using Beacons.Core.Extentions;
 using Beacons.Core.Models;
-using ConnectionBase.Errors;
 using EnCore.Presentation;
 using EnCore.Presentation.Frames;
 using System;

@@ -361,5 +361,28 @@ namespace Beacons.Core.Languages
 		
 		AvailableTime_Message,
 		AvailableTime_EmptyMessage,
+
+		Checkpoint_NewVisitor_Title,
+		NightClub_NewVisitor_Title,
+		JoinModeChoice_Title,
+		JoinModeChoice_NightClubTitle,
+		Monitoring_BottomsButtons_SelectCustomer,
+		Monitoring_BottomsButtons_Update,
+		Monitoring_CheckPointMonitoringPage_PositionScreen_FinishButton,
+		Monitoring_CheckPointMonitoringPage_PositionScreen_RemoveButton,
+		Monitoring_CheckpointMonitoring_HoldReservation,
+		Monitoring_ComplexReservationCode_InvalidQrCodeFormat,
+		Monitoring_ErrorHelper_AppointmentTimeSlotInPast,
+		Monitoring_ErrorHelper_TimeSlotIsNotFree,
+		Monitoring_ErrorHelper_PositionIsAlreadyInQueue,
+		Monitoring_NewVisitor_CodeTitle,
+		Monitoring_NewVisitor_CodeTitle_NightClub,
+		Monitoring_NewVisitor_InvalidQr,
+		Monitoring_PositionWasServiced,
+		Monitoring_Qr_Code_Not_Of_This_Type,
+		NightClubCheckpoint_DialIn,
+		NightClubCheckpoint_RemoveCustomerFromLine,
+		SelectAvailabilityDuration_YouAreUnavailbleForThe,
+		SelectAvailabilityDuration_YouHaveTimeUntilYourTurn,
 	}
 }

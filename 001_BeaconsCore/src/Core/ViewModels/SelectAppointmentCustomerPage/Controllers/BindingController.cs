@@ -1,5 +1,4 @@
 using Beacons.Core.ViewModels.CreateNewCustomerPage;
-using Beacons.Core.ViewModels.Line;
 using EnCore;
 using EnCore.Presentation;
 using System;

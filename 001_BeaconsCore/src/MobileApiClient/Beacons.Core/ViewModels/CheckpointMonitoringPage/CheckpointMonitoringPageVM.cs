@@ -1,5 +1,4 @@
 using Beacons.Core.Models;
-using ZalveLix.Extentions;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels._common;
 using Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage;

@@ -3,7 +3,6 @@ using EnCore.Presentation.Frames;
 using Beacons.Core.ViewModels._common;
 using Beacons.Core.Languages;
 using Models;
-using ZalveLix.Extentions;
 
 namespace Beacons.Core.ViewModels.ChooseMonitoringPage
 {

@@ -4,6 +4,7 @@ using Beacons.Core.ViewModels._common;
 using EnCore;
 using EnCore.Presentation;
 using EnCore.Presentation.Frames;
+using System;
 
 namespace Beacons.Core.ViewModels.Comments
 {
@@ -38,7 +39,7 @@ namespace Beacons.Core.ViewModels.Comments
 
         #endregion
 
-        public CommentsPageVM(ILine line, LineJoinMode joinMode, string name, string surname, string language, int visitors, long[] servicesIds, long? timeSlotId)
+        public CommentsPageVM(ILine line, LineJoinMode joinMode, string name, string surname, string language, int visitors, long[] servicesIds, long? timeSlotId = null)
         {
             Line = line;
             Name = name;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using Beacons.Core.Languages;
 using Beacons.Core.Models;
@@ -74,7 +75,7 @@ namespace Beacons.Core.ViewModels.CreateNewCustomerPage
             TuneDisplayText(Gender);
             Gender.Options = new ObservableCollection<ComboboxOption>(
                 new ComboboxOption[] {
-                    new ComboboxOption(text: null, displayText: LanguagePackExtentionMessage.Translate(
+                    new ComboboxOption(null, LanguagePackExtentionMessage.Translate(
                         Language, TranslationKey.Monitoring_NewCustomer_NotSelected)),
                     new ComboboxOption("male", LanguagePackExtentionMessage.Translate(
                         Language, TranslationKey.Monitoring_NewCustomer_Male)),

@@ -2,6 +2,7 @@ using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels._common;
 using EnCore.Presentation;
 using EnCore.Presentation.Frames;
+using System;
 
 namespace Beacons.Core.ViewModels.JoinModeChoice
 {

@@ -33,7 +33,7 @@ namespace Beacons.Core.ViewModels.SelectAvailabilityDuration.Controllers
                 _anyReaction = true;
                 button.LoadingIndicator.Exists = true;
                 DisableButtons();
-                if (Frame.AvailabilityType == SelectAvailabilityDurationPageVM.DurationDialogType.Immediately)
+                if (Frame.AvailabilityType == AvailabilityType.ImComing)
                 {
                     await Application.VendorAccepts(Frame.Position.StoreId.ToString(), Frame.Position.LineId.ToString(), Frame.CheckpointId, (int)TimeSpan.FromMinutes(minitesValue).TotalSeconds);
                     if (minitesValue > 1 && Frame.Position.PositionIdentity != PositionIdentity.MobileApp)
@@ -53,7 +53,7 @@ namespace Beacons.Core.ViewModels.SelectAvailabilityDuration.Controllers
             }
             catch (Exception ex)
             {
-                ReportIfNeededAndContinue(ex);
+                ex.ReportIfNeededAndContinue();
             }
             finally
             {
@@ -65,7 +65,7 @@ namespace Beacons.Core.ViewModels.SelectAvailabilityDuration.Controllers
 
 		void DisableButtons()
 		{
-			if (Frame.AvailabilityType == SelectAvailabilityDurationPageVM.DurationDialogType.Immediately)
+			if (Frame.AvailabilityType == AvailabilityType.ImComing)
 				Frame.ImmediatelyButton.ShowButDisable();
 			Frame.OneMinuteButton.ShowButDisable();
 			Frame.ThreeMinutesButton.ShowButDisable();
@@ -77,7 +77,7 @@ namespace Beacons.Core.ViewModels.SelectAvailabilityDuration.Controllers
         }
 		void EnableButtons()
 		{
-			if (Frame.AvailabilityType == SelectAvailabilityDurationPageVM.DurationDialogType.Immediately)
+			if (Frame.AvailabilityType == AvailabilityType.ImComing)
 				Frame.ImmediatelyButton.ShowAndEnable();
 			Frame.OneMinuteButton.ShowAndEnable();
 			Frame.ThreeMinutesButton.ShowAndEnable();
@@ -99,7 +99,7 @@ namespace Beacons.Core.ViewModels.SelectAvailabilityDuration.Controllers
                 }
                 catch (Exception ex)
                 {
-                    ReportIfNeededAndContinue(ex);
+                    ex.ReportIfNeededAndContinue();
                 }
                 finally
 				{

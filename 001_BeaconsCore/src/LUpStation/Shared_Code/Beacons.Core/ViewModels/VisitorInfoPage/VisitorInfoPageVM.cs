@@ -5,6 +5,7 @@ using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels._common;
 using EnCore.Presentation;
 using EnCore.Presentation.Frames;
+using System;
 using System.Globalization;
 using System.Windows.Input;
 

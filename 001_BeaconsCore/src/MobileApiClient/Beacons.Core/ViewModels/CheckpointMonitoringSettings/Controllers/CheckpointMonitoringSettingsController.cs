@@ -92,7 +92,7 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringSettings.Controllers
 				{
 					var linesSettings = JsonConvert.DeserializeObject<LineMonitoringSettings[]>(AppSettings.LinesSettings);
 					var lineSettings = linesSettings.FirstOrDefault(x => x.LineId == Frame.Checkpoint.LineId);
-					if (linesSettings != null && lineSettings.Checkpoints.TryGetValue(Frame.Checkpoint.Id, out Beacons.Core.Models.CheckpointMonitoringSettings checkpointSettings))
+					if (lineSettings != null && lineSettings.Checkpoints.TryGetValue(Frame.Checkpoint.Id, out Beacons.Core.Models.CheckpointMonitoringSettings checkpointSettings))
 					{
 						Frame.DelayForValidPosition.Value.Value = checkpointSettings.DisplayDelayForValidPosition;
 						Frame.SwitchReadWithCamera.Checked = checkpointSettings.ReadQrWithCamera;

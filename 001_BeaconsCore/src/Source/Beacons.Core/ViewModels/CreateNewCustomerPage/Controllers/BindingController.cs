@@ -1,6 +1,5 @@
 using Beacons.Core.Languages;
 using Beacons.Core.Models;
-using Beacons.Core.Page.CreateNewCustomerPage;
 using Beacons.Core.Servicies;
 using EnCore;
 using EnCore.Presentation;

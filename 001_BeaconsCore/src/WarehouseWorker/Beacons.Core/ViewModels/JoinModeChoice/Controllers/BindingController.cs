@@ -131,9 +131,9 @@ namespace Beacons.Core.ViewModels.JoinModeChoice.Controllers
 
                 await Frame.Line.JoinLine(LineJoinMode.ScreenCall,
                     Frame.Visitors,
-                    deviceLatitude: null,
-                    deviceLongitude: null,
-                    networkCode: Frame.Language,
+                    phone: null,
+                    email: null,
+                    language: Frame.Language,
                     name: Frame.Name,
                     surname: Frame.Surname,
                     servicesIds: servicesIds);

@@ -1,6 +1,7 @@
 using Beacons.Core.Languages;
 using Beacons.Core.Servicies;
 using EnCore.Presentation;
+using System;
 using System.Linq;
 
 namespace Beacons.Core.ViewModels.LineMonitoringPage.Controllers

@@ -1,4 +1,5 @@
 using EnCore.Presentation;
+using System;
 using System.Linq;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels.CheckpointMonitoringPage;

@@ -106,7 +106,7 @@ namespace Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage.Controllers
                         {
                             var timeStr = position.PositionData.ServiceStartedTime == null ? string.Empty : position.PositionData.ServiceStartedTime.Value.AddHours(Frame.Line.TimeZoneOffset).ToString("HH:mm:ss");
 
-                            ShowErrorScreen(nfcTagId, Language.Translate(TranslationKey.Monitoring_PositionWasServiced, timeStr), true);
+                            ShowErrorScreen(nfcTagId, Language.Translate(TranslationKey.Monitoring_PositionWasServiced, position.PositionData.ReservationCode, timeStr), true);
 
                             ScanNfcCard();
 
@@ -328,7 +328,7 @@ namespace Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage.Controllers
             {
                 var message = ex.HandleErrorCodeException(code);
                 ShowErrorScreen(code, message,
-                                ex.Reason == InvalidRequestArgumentsReason.PositionAlreadyServiced ||
+                                ex.Reason == InvalidRequestArgumentsReason.PositionAlreadyServed ||
                                 ex.Reason == InvalidRequestArgumentsReason.PositionServiceStarted);
             }
             catch (Exception _)

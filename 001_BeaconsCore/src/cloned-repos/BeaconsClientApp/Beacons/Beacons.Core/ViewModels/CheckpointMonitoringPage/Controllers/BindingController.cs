@@ -13,12 +13,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Timers;
 using System.Threading.Tasks;
-using static Beacons.Core.Localization.Localization;
 using Beacons.Core.Models;
 using static Beacons.Core.ViewModels.CheckpointMonitoringPage.CheckpointMonitoringPageVM;
 using ConnectionBase;
 using ZalveLix.SyncApi.Management;
-using static Beacons.Core.Servicies.ILineExtentionMethods;
 using System.Threading;
 
 namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers

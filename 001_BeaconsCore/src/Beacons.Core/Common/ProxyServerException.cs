@@ -1,0 +1,11 @@
+using System;
+
+namespace Beacons.Core.Common
+{
+    public class ProxyServerException : Exception
+    {
+        public ProxyServerException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using Beacons.Core.Languages;
+
+namespace Beacons.Core.Servicies
+{
+	public interface ILanguagePack : ILanguage, IReadOnlyDictionary<TranslationKey, string>
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Beacons.Core.ViewModels.ChatPage
+{
+    public interface IChatPageView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ZalveLix.SyncApi
+{
+    [Flags]
+    public enum Weekdays
+    {
+    }
+}
