@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Beacons.Core;
+using Beacons.Core.Servicies;
+using ConnectionBase.Services;
+using EnCore;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Beacons.Tests
+{
+    /// <summary> Starts the core as the app does, with settings kept in memory in place of the Android store. </summary>
+    public static class TestApp
+    {
+        static readonly Lazy<Task> Server = new Lazy<Task>(() => ZalveLixServer.Server.StartAsync("http://127.0.0.1:80"));
+
+        public static void Start(params Module[] more)
+        {
+            var modules = new List<Module> { new CoreModule(), new MemoryStoreModule() };
+            modules.AddRange(more);
+            Bootstrapper.Run(modules.ToArray());
+        }
+
+        /// <summary> The core with the app's connection services, against the queue-server stand-in on http://127.0.0.1. </summary>
+        public static void StartWithServer()
+        {
+            Server.Value.GetAwaiter().GetResult();
+            Start(new ClientModule());
+            AppSettings.Url = "http://127.0.0.1";
+            AppSettings.SocketUrl = "ws://127.0.0.1";
+        }
+
+        /// <summary> Polls the condition, for what arrives from the server's websockets. </summary>
+        public static async Task Until(Func<bool> condition, int timeoutMs = 10000)
+        {
+            for (var waited = 0; !condition(); waited += 50)
+            {
+                if (waited > timeoutMs)
+                    throw new TimeoutException("the condition did not come true");
+                await Task.Delay(50);
+            }
+        }
+
+        class MemoryStoreModule : Module
+        {
+            public override void RegisterServices(ICompositionBatch batch)
+            {
+                batch.Register<IAppKeyValueStore>(() => new MemoryStore());
+            }
+        }
+
+        class MemoryStore : IAppKeyValueStore
+        {
+            readonly Dictionary<string, string> _values = new Dictionary<string, string>();
+
+            public string this[string key]
+            {
+                get => _values.TryGetValue(key, out var value) ? value : null;
+                set
+                {
+                    _values[key] = value;
+                    ValueChanged?.Invoke(key);
+                }
+            }
+
+            public event Action<string> ValueChanged;
+        }
+
+        class ClientModule : Module
+        {
+            public override void RegisterServices(ICompositionBatch batch)
+            {
+                batch.Register<IConnectionService>(() => new SocketConnectionService());
+                batch.Register<IAppVersionService>(() => new AppVersionService());
+            }
+        }
+
+        class AppVersionService : IAppVersionService
+        {
+            public Task<AppVersion> GetInstalledAppVersion() => Task.FromResult(new AppVersion { Major = 1, Minor = 0 });
+
+            public Task<AppVersion> GetMarketAppVersion() => GetInstalledAppVersion();
+        }
+
+        /// <summary> The app's ConnectionService; its websocket part, Android-only in the app, done with ClientWebSocket. </summary>
+        class SocketConnectionService : ConnectionService
+        {
+            public override async Task SetSocketConnection(string url, Action<string> onChanged, Action<Exception> onError, Action onComplete, CancellationTokenSource cancel, Dictionary<string, string> headers = null, Dictionary<string, string> requestParams = null)
+            {
+                var socket = new ClientWebSocket();
+                foreach (var header in headers ?? new Dictionary<string, string>())
+                    socket.Options.SetRequestHeader(header.Key, header.Value);
+                await socket.ConnectAsync(new Uri(SetRequestParams(url, requestParams, null)), cancel.Token);
+                _ = Task.Run(async () =>
+                {
+                    var buffer = new byte[4096];
+                    while (socket.State == WebSocketState.Open)
+                    {
+                        var message = new MemoryStream();
+                        WebSocketReceiveResult result;
+                        do
+                        {
+                            result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), cancel.Token);
+                            message.Write(buffer, 0, result.Count);
+                        }
+                        while (!result.EndOfMessage);
+                        if (result.MessageType == WebSocketMessageType.Text)
+                            onChanged(Encoding.UTF8.GetString(message.ToArray()));
+                    }
+                    onComplete();
+                });
+            }
+
+            public override Task CloseSocketsConnection(string url, Dictionary<string, string> args) => Task.CompletedTask;
+        }
+    }
+}
