@@ -211,7 +211,7 @@ namespace EnCore.Presentation.Frames
 
     public class ListFrame<T> : Frame
     {
-        ObservableCollection<T> _dataSource;
+        ObservableCollection<T> _dataSource = new ObservableCollection<T>();
         T[] _selectedItems = new T[0];
 
         public ObservableCollection<T> DataSource

@@ -125,7 +125,17 @@ namespace Beacons.Core.Servicies
         Appointment,
         WebFrame,
         Break,
-        Unknown
+        Unknown,
+        ManualEntry,
+        QR,
+        IMS,
+        VsmScanner,
+        SmsSend,
+        SmsReceal,
+        BeaconOne,
+        BeaconTwo,
+        BeaconThree,
+        BeaconFour
     }
 
     public enum LineJoinMode

@@ -59,6 +59,12 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage
         Refused,
         Unavailable,
         ImComibg,
-        Served
+        Served,
+        Fail,
+        Time,
+        Late,
+        Missing,
+        WrongPlace,
+        WrongOrder
     }
 }

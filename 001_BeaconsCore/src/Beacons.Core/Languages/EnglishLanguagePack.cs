@@ -370,6 +370,13 @@ namespace Beacons.Core.Languages
             this[TranslationKey.NightClubCheckpoint_RemoveCustomerFromLine] = "Remove the visitor from the line";
             this[TranslationKey.SelectAvailabilityDuration_YouAreUnavailbleForThe] = "You are unavailable for:";
             this[TranslationKey.SelectAvailabilityDuration_YouHaveTimeUntilYourTurn] = "You have time until your turn:";
+            this[TranslationKey.PerimeterOfShop] = "Watching the shop";
+            this[TranslationKey.PerimeterOfLine] = "Watching the line";
+            this[TranslationKey.PerimeterOfCheckpoint] = "Watching the checkpoint";
+            this[TranslationKey.ShopClientCalled] = "A visitor of the shop has been called";
+            this[TranslationKey.LineClientCalled] = "A visitor of the line has been called";
+            this[TranslationKey.CheckpointClientCalled] = "A visitor has been called to the checkpoint";
+            this[TranslationKey.SavingMonitoringQueueController_RecordIsNull] = "Nothing is chosen to watch";
         }
 
         #endregion

@@ -387,6 +387,13 @@ namespace Beacons.Core.Languages
             this[TranslationKey.NightClubCheckpoint_RemoveCustomerFromLine] = "Retirer le visiteur de la file";
             this[TranslationKey.SelectAvailabilityDuration_YouAreUnavailbleForThe] = "Vous êtes indisponible pendant :";
             this[TranslationKey.SelectAvailabilityDuration_YouHaveTimeUntilYourTurn] = "Vous avez du temps avant votre tour :";
+            this[TranslationKey.PerimeterOfShop] = "Surveillance du magasin";
+            this[TranslationKey.PerimeterOfLine] = "Surveillance de la file";
+            this[TranslationKey.PerimeterOfCheckpoint] = "Surveillance du point de service";
+            this[TranslationKey.ShopClientCalled] = "Un visiteur du magasin a été appelé";
+            this[TranslationKey.LineClientCalled] = "Un visiteur de la file a été appelé";
+            this[TranslationKey.CheckpointClientCalled] = "Un visiteur a été appelé au point de service";
+            this[TranslationKey.SavingMonitoringQueueController_RecordIsNull] = "Rien n'est choisi pour la surveillance";
         }
     }
 }

@@ -433,6 +433,13 @@ namespace Beacons.Core.Languages
 			this[TranslationKey.NightClubCheckpoint_RemoveCustomerFromLine] = "Удалить посетителя из очереди";
 			this[TranslationKey.SelectAvailabilityDuration_YouAreUnavailbleForThe] = "Вы недоступны в течение:";
 			this[TranslationKey.SelectAvailabilityDuration_YouHaveTimeUntilYourTurn] = "У вас есть время до вашей очереди:";
+			this[TranslationKey.PerimeterOfShop] = "Наблюдение за магазином";
+			this[TranslationKey.PerimeterOfLine] = "Наблюдение за очередью";
+			this[TranslationKey.PerimeterOfCheckpoint] = "Наблюдение за точкой обслуживания";
+			this[TranslationKey.ShopClientCalled] = "Посетитель магазина вызван";
+			this[TranslationKey.LineClientCalled] = "Посетитель очереди вызван";
+			this[TranslationKey.CheckpointClientCalled] = "Посетитель вызван к точке обслуживания";
+			this[TranslationKey.SavingMonitoringQueueController_RecordIsNull] = "Ничего не выбрано для наблюдения";
 		}
 	}
 }

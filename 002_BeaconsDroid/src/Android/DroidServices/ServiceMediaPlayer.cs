@@ -43,9 +43,9 @@ namespace Beacons.Droid.DroidServices
 			{
 				return Android.Net.Uri.Parse("android.resource://" + Application.Context.PackageName + "/" + Resource.Raw.simple_notification_alert);
 			}
-			else if (translationVm.ContainsKey(SoundType.OrdinarySignal))
+			else if (translationVm.ContainsKey(SoundType.MonitoringAlert))
 			{
-				return Android.Net.Uri.Parse(translationVm[SoundType.OrdinarySignal]);
+				return Android.Net.Uri.Parse(translationVm[SoundType.MonitoringAlert]);
 			}
 			else
 			{

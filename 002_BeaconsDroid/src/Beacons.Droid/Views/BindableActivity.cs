@@ -48,6 +48,11 @@ namespace Beacons.Droid.Views
             StartActivity(transition);
         }
 
+        public void ShowActivity<TActivity>(IPageVM viewModel)
+        {
+            ShowActivity(typeof(TActivity), viewModel);
+        }
+
         /// <summary>
         /// Вызывается из родителя.Показывает activity
         /// </summary>

@@ -7,5 +7,7 @@ namespace Beacons.Core.Models
 		Paused,
 		Finishing,
 		Finished,
+		WorkInProgress,
+		TemporaryClosed,
 	}
 }

@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using Beacons.Core.Languages;
 using Beacons.Core.Servicies;
 using Beacons.Droid.DroidServices;
-using Beacons.Droid.Servicies.Implementation;
+using Servicies.Implementation;
 using EnCore.Network.Core;
 using Environment = System.Environment;
 using Exception = System.Exception;

@@ -1,6 +1,7 @@
 using System.Linq;
 using System;
 using System.Threading.Tasks;
+using Android;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -281,7 +282,7 @@ namespace Beacons.Droid.Views.CheckpointMonitoringPage
                 RegisterReceiver(_receiver, filter);
             }
 
-            if (PermissionChecker.CheckSelfPermission(this, Manifest.Permission.Nfc) == Permission.Granted)
+            if (PermissionChecker.CheckSelfPermission(this, Manifest.Permission.Nfc) == (int)Permission.Granted)
             {
                 SetupForegroundDispatch();
             }
@@ -289,7 +290,7 @@ namespace Beacons.Droid.Views.CheckpointMonitoringPage
 
         protected override void OnPause()
         {
-            if (_nfcAdapter != null && PermissionChecker.CheckSelfPermission(this, Manifest.Permission.Nfc) == Permission.Granted)
+            if (_nfcAdapter != null && PermissionChecker.CheckSelfPermission(this, Manifest.Permission.Nfc) == (int)Permission.Granted)
             {
                 _nfcAdapter.DisableForegroundDispatch(this);
             }

@@ -24,7 +24,7 @@ using Beacons.Core.ViewModels.PositionActions;
 using Beacons.Core.ViewModels.PositionInfo;
 using Beacons.Core.ViewModels.SelectCheckpoint;
 using Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage;
-using Beacons.Droid.Servicies.Implementation;
+using Servicies.Implementation;
 using Beacons.Droid.Views._base;
 using Beacons.Droid.Views.CheckpointManagement;
 using Beacons.Droid.Views.CheckpointMonitoringPage;

@@ -74,22 +74,22 @@ namespace Beacons.Droid.Views.Settings
 
         public override void BindControls()
         {
-            BindFrameToChildView(Resource.Id.alert_sound_field, ViewModel.AlertSound);
-            BindFrameToChildView(Resource.Id.on_time_sound_field, ViewModel.OnTimeSound);
-            BindFrameToChildView(Resource.Id.late_sound_field, ViewModel.LateSound);
-            BindFrameToChildView(Resource.Id.in_advance_sound_field, ViewModel.InAdvanceSound);
-            BindFrameToChildView(Resource.Id.error_sound_field, ViewModel.ErrorSound);
-            BindFrameToChildView(Resource.Id.alert_sound_change_field, ViewModel.AlertSoundText);
-            BindFrameToChildView(Resource.Id.on_time_sound_change_field, ViewModel.OnTimeSoundText);
-            BindFrameToChildView(Resource.Id.late_sound_change_field, ViewModel.LateSoundText);
-            BindFrameToChildView(Resource.Id.in_advance_sound_change_field, ViewModel.InAdvanceSoundText);
-            BindFrameToChildView(Resource.Id.error_sound_change_field, ViewModel.ErrorSoundText);
-            BindFrameToChildView(Resource.Id.switch_sound_button, ViewModel.SwitchToDefaultButton);
-            BindFrameToChildView(Resource.Id.language_hint, ViewModel.LanguageHint);
-            BindFrameToChildView(Resource.Id.language_edit_field, ViewModel.LanguageItems);
-            BindFrameToChildView(Resource.Id.use_proxy_text, ViewModel.UseProxyText);
-            BindFrameToChildView(Resource.Id.use_proxy_checkbox, ViewModel.UseProxyCheckBox);
-            BindFrameToChildView(Resource.Id.proxy_panel, ViewModel.ProxyPanel);
+            this.BindFrameToChildView(Resource.Id.alert_sound_field, ViewModel.AlertSound);
+            this.BindFrameToChildView(Resource.Id.on_time_sound_field, ViewModel.OnTimeSound);
+            this.BindFrameToChildView(Resource.Id.late_sound_field, ViewModel.LateSound);
+            this.BindFrameToChildView(Resource.Id.in_advance_sound_field, ViewModel.InAdvanceSound);
+            this.BindFrameToChildView(Resource.Id.error_sound_field, ViewModel.ErrorSound);
+            this.BindFrameToChildView(Resource.Id.alert_sound_change_field, ViewModel.AlertSoundText);
+            this.BindFrameToChildView(Resource.Id.on_time_sound_change_field, ViewModel.OnTimeSoundText);
+            this.BindFrameToChildView(Resource.Id.late_sound_change_field, ViewModel.LateSoundText);
+            this.BindFrameToChildView(Resource.Id.in_advance_sound_change_field, ViewModel.InAdvanceSoundText);
+            this.BindFrameToChildView(Resource.Id.error_sound_change_field, ViewModel.ErrorSoundText);
+            this.BindFrameToChildView(Resource.Id.switch_sound_button, ViewModel.SwitchToDefaultButton);
+            this.BindFrameToChildView(Resource.Id.language_hint, ViewModel.LanguageHint);
+            this.BindFrameToChildView(Resource.Id.language_edit_field, ViewModel.LanguageItems);
+            this.BindFrameToChildView(Resource.Id.use_proxy_text, ViewModel.UseProxyText);
+            this.BindFrameToChildView(Resource.Id.use_proxy_checkbox, ViewModel.UseProxyCheckBox);
+            this.BindFrameToChildView(Resource.Id.proxy_panel, ViewModel.ProxyPanel);
 
             this.BindFrame(ProxyAddressField, ViewModel.ProxyPanel.Address);
             this.BindFrame(ProxyPortField, ViewModel.ProxyPanel.Port);
@@ -167,7 +167,7 @@ namespace Beacons.Droid.Views.Settings
             }
             else if (requestCode == 3 && resultCode == Result.Ok)
             {
-                HandleReceivedIntent(data, ViewModel.AlertSound, SoundType.Alert);
+                HandleReceivedIntent(data, ViewModel.AlertSound, SoundType.MonitoringAlert);
             }
             else if (requestCode == 4 && resultCode == Result.Ok)
             {
@@ -280,9 +280,9 @@ namespace Beacons.Droid.Views.Settings
                         ViewModel.ErrorSound.Text = soundsName[SoundType.Error];
                     }
 
-                    if (soundsName.ContainsKey(SoundType.Alert) && !soundsName[SoundType.Alert].IsNullOrEmpty())
+                    if (soundsName.ContainsKey(SoundType.MonitoringAlert) && !soundsName[SoundType.MonitoringAlert].IsNullOrEmpty())
                     {
-                        ViewModel.AlertSound.Text = soundsName[SoundType.Alert];
+                        ViewModel.AlertSound.Text = soundsName[SoundType.MonitoringAlert];
                     }
 
                     if (soundsName.ContainsKey(SoundType.Late) && !soundsName[SoundType.Late].IsNullOrEmpty())

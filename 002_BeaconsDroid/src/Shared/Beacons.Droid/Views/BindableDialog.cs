@@ -107,5 +107,10 @@ namespace Beacons.Droid.Views
             StartActivity(intent);
         }
 
+        public void ShowActivity<TActivity>(IPageVM viewModel)
+        {
+            ShowActivity(typeof(TActivity), viewModel);
+        }
+
     }
 }

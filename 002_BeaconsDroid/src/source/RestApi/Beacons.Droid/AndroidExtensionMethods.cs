@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Android.Views;
 using Android.App;
@@ -10,7 +11,7 @@ using Android.Animation;
 using WidgetVisibility = Android.Views.ViewStates;
 using AndroidX.Core.Content;
 
-namespace System
+namespace Beacons.Droid
 {
     public static class AndroidExtensionMethods
     {

@@ -5,8 +5,9 @@ using Models;
 using Storage;
 using Beacons.Core.ViewModels;
 using Beacons.Core.Servicies;
+using CheckpointMonitoringPage = Beacons.Core.ViewModels.CheckpointMonitoringPage;
 
-namespace System
+namespace Beacons.Droid
 {
     public static class ImageByPositionExtension
     {
@@ -14,7 +15,7 @@ namespace System
         {
             if (image != null && position != null)
             {
-                if (position.PositionIdentity == PositionIdentity.NFC)
+                if (position.PositionIdentity == PositionIdentity.NFCCard)
                 {
                     switch (position.PositionState)
                     {

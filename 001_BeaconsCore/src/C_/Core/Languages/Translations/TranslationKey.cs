@@ -384,5 +384,12 @@ namespace Beacons.Core.Languages
 		NightClubCheckpoint_RemoveCustomerFromLine,
 		SelectAvailabilityDuration_YouAreUnavailbleForThe,
 		SelectAvailabilityDuration_YouHaveTimeUntilYourTurn,
+		PerimeterOfShop,
+		PerimeterOfLine,
+		PerimeterOfCheckpoint,
+		ShopClientCalled,
+		LineClientCalled,
+		CheckpointClientCalled,
+		SavingMonitoringQueueController_RecordIsNull,
 	}
 }

@@ -9,19 +9,19 @@ namespace Beacons.Droid.Services
     {
         public Region Region { get; set; }
 
-        public ICollection<Beacon> Beacons { get; set; }
+        public ICollection<Org.Altbeacon.Beacon.Beacon> Beacons { get; set; }
     }
 
     public class RangeNotifier : Java.Lang.Object, IRangeNotifier
     {
         public event EventHandler<RangeEventArgs> DidRangeBeaconsInRegionComplete;
 
-        public void DidRangeBeaconsInRegion(ICollection<Beacon> beacons, Region region)
+        public void DidRangeBeaconsInRegion(ICollection<Org.Altbeacon.Beacon.Beacon> beacons, Region region)
         {
             OnDidRangeBeaconsInRegion(beacons, region);
         }
 
-        void OnDidRangeBeaconsInRegion(ICollection<Beacon> beacons, Region region)
+        void OnDidRangeBeaconsInRegion(ICollection<Org.Altbeacon.Beacon.Beacon> beacons, Region region)
         {
             if (DidRangeBeaconsInRegionComplete != null)
                 DidRangeBeaconsInRegionComplete(this, new RangeEventArgs { Beacons = beacons, Region = region });

@@ -47,7 +47,7 @@ namespace Beacons.Droid.Services
         {
             try
             {
-                var uri = GetUriBySoundType(SoundType.InAdvanceEvent, Beacons.Droid.Resource.Raw.left_minutes_15);
+                var uri = GetUriBySoundType(SoundType.InAdvance, Beacons.Droid.Resource.Raw.left_minutes_15);
                 var player = RingtoneManager.GetRingtone(_context, uri);
                 player.Play();
             }
@@ -61,7 +61,7 @@ namespace Beacons.Droid.Services
         {
             try
             {
-                var uri = GetUriBySoundType(SoundType.LateEvent, Beacons.Droid.Resource.Raw.left_minutes_15);
+                var uri = GetUriBySoundType(SoundType.Late, Beacons.Droid.Resource.Raw.left_minutes_15);
                 var player = RingtoneManager.GetRingtone(_context, uri);
                 player.Play();
             }
@@ -75,7 +75,7 @@ namespace Beacons.Droid.Services
         {
             try
             {
-                var uri = GetUriBySoundType(SoundType.OnTimeEvent, Beacons.Droid.Resource.Raw.left_seconds_20);
+                var uri = GetUriBySoundType(SoundType.OnTime, Beacons.Droid.Resource.Raw.left_seconds_20);
                 var player = RingtoneManager.GetRingtone(_context, uri);
                 player.Play();
             }
@@ -92,7 +92,7 @@ namespace Beacons.Droid.Services
                 if (_alertRingtone != null && _alertRingtone.IsPlaying)
                     return;
 
-                var uri = GetUriBySoundType(SoundType.Alert, Beacons.Droid.Resource.Raw.movement);
+                var uri = GetUriBySoundType(SoundType.MonitoringAlert, Beacons.Droid.Resource.Raw.movement);
                 _alertRingtone = RingtoneManager.GetRingtone(_context, uri);
                 _alertRingtone.Play();
             }

@@ -17,6 +17,8 @@ namespace Beacons.Droid.Services
 
     public class ZalveLixMonitorConnectionService : ConnectionService
     {
+        private const string TAG = nameof(ZalveLixMonitorConnectionService);
+
         private Dictionary<string, MessageWebSocketRx> _webSockets;
 
         private Dictionary<string, IDisposable> _webSocketLoggers;
@@ -155,7 +157,7 @@ namespace Beacons.Droid.Services
         {
             try
             {
-                url = SetRequestParams(url, requestParams);
+                url = SetRequestParams(url, requestParams, null);
 
                 var webSocketClient = new MessageWebSocketRx();
 
@@ -255,7 +257,7 @@ namespace Beacons.Droid.Services
         {
             try
             {
-                url = SetRequestParams(url, args);
+                url = SetRequestParams(url, args, null);
 
                 if (_webSockets.ContainsKey(url))
                 {

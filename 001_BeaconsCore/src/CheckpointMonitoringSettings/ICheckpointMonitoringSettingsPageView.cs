@@ -1,0 +1,6 @@
+namespace Beacons.Core.ViewModels.CheckpointMonitoringSettings
+{
+    public interface ICheckpointMonitoringSettingsPageView
+    {
+    }
+}
