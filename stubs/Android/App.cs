@@ -201,7 +201,8 @@ namespace Android.App
                 return;
             }
             if (type == null || !typeof(Activity).IsAssignableFrom(type)) throw new ActivityNotFoundException("No Activity found to handle " + intent);
-            Looper.MainLooper.Run(() =>
+            // As on Android, the new activity comes up after the caller's handler returns.
+            Looper.MainLooper.Post(() =>
             {
                 var mode = ModeOf(type);
                 Activity existing;
@@ -239,7 +240,7 @@ namespace Android.App
                 }
                 activity.Show();
                 if (top != null && top.started && top != Top) { top.started = false; top.OnStop(); }
-            });
+            }, 0);
         }
 
         // Brings the activity to the screen: started, resumed, options menu made.

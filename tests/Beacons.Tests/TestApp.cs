@@ -36,6 +36,38 @@ namespace Beacons.Tests
             AppSettings.SocketUrl = "ws://127.0.0.1";
         }
 
+        /// <summary> The app started as Android starts it, on the host stand-in, against the queue-server stand-in; signed in when asked. </summary>
+        public static AndroidHost.Host StartHost(bool signIn = false)
+        {
+            Server.Value.GetAwaiter().GetResult();
+            var host = new AndroidHost.Host();
+            host.Start(Path.Combine(Path.GetTempPath(), "beacons-tests", Guid.NewGuid().ToString("N")));
+            host.Await("LoginPageActivity");
+            if (signIn)
+            {
+                host.Run("type server_url_field http://127.0.0.1");
+                host.Run("type login_field staff@example.com");
+                host.Run("type password_field staff");
+                host.Run("tap login_button");
+                host.Await("City Center");
+            }
+            return host;
+        }
+
+        /// <summary> Lets the app run until the screen shows the text, and returns the screen. </summary>
+        public static string Await(this AndroidHost.Host host, string text, int timeoutMs = 10000)
+        {
+            for (var waited = 0; ; waited += 100)
+            {
+                var screen = host.Screen();
+                if (screen.Contains(text))
+                    return screen;
+                if (waited > timeoutMs)
+                    throw new TimeoutException($"the screen does not show \"{text}\":{Environment.NewLine}{screen}");
+                Thread.Sleep(100);
+            }
+        }
+
         /// <summary> Polls the condition, for what arrives from the server's websockets. </summary>
         public static async Task Until(Func<bool> condition, int timeoutMs = 10000)
         {

@@ -67,12 +67,15 @@ namespace Beacons.Core.Servicies.Implementation
 
         public async Task Logout()
         {
-            await Api.Request(x => x.TryLogout());
+            // The request takes its SID cookie now; the local session ends before the Login page that the caller
+            // opens checks it.
+            var logout = Api.Request(x => x.TryLogout());
             AppSettings.Sid = null;
             AppSettings.SidExpireDateTime = null;
             AppSettings.UserRights = null;
             UserRights = new UserRights();
             ResetShop(null);
+            await logout;
         }
 
         public async Task Pause()
