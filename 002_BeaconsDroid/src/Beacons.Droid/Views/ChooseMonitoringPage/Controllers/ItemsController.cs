@@ -21,13 +21,13 @@ namespace Beacons.Droid.Views.ChooseMonitoringPage.Controllers
             var terminalView = CreateTerminalView();
             var reportsView = CreateReportsView();
             var adminView = CreateAdminView();
-            if (Frame.BeaconMonitoringCommand.State == FrameState.Visible)
+            if (Frame.BeaconMonitoringCommand.State != FrameState.Visible)
             {
-                if (Frame.ShowTerminalsManagementCommand.State != FrameState.Visible)
+                if (Frame.ShowTerminalsManagementCommand.State == FrameState.Visible)
                 {
                     topRow.AddView(terminalView);
                     terminalView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)terminalView.LayoutParameters);
-                    if (Frame.ShowAdminToolsCommand.State != FrameState.Visible)
+                    if (Frame.ShowAdminToolsCommand.State == FrameState.Visible)
                     {
                         middleRow.AddView(adminView);
                         adminView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)adminView.LayoutParameters);
@@ -37,7 +37,7 @@ namespace Beacons.Droid.Views.ChooseMonitoringPage.Controllers
                 }
                 else
                 {
-                    if (Frame.ShowAdminToolsCommand.State != FrameState.Visible)
+                    if (Frame.ShowAdminToolsCommand.State == FrameState.Visible)
                     {
                         topRow.AddView(adminView);
                         adminView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)adminView.LayoutParameters);
@@ -52,11 +52,11 @@ namespace Beacons.Droid.Views.ChooseMonitoringPage.Controllers
 
                 middleRow.AddView(terminalView);
                 terminalView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)terminalView.LayoutParameters);
-                if (Frame.ShowAdminToolsCommand.State != FrameState.Visible)
+                if (Frame.ShowAdminToolsCommand.State == FrameState.Visible)
                 {
                     middleRow.AddView(adminView);
                     adminView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)adminView.LayoutParameters);
-                    if(Frame.ShowTerminalsManagementCommand.State == FrameState.Visible)
+                    if(Frame.ShowTerminalsManagementCommand.State != FrameState.Visible)
                     {
                         middleRow.AddView(reportsView);
                         reportsView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)reportsView.LayoutParameters);
