@@ -25,6 +25,11 @@ namespace EnCore.Presentation.Bindings
             SubscribeOnDataSourceChanged(Frame, Update);
             Frame.ExtentionsChanged += Update;
             Update();
+            var extension = Frame.As<IListFrameToListViewAdapter>();
+            if (extension?.CreateTableHeaderView() is View header)
+                View.AddHeaderView(header);
+            if (extension?.CreateTableFooterView() is View footer)
+                View.AddFooterView(footer);
             View.Adapter = _adapter;
             View.ItemClick += OnItemClick;
         }

@@ -74,11 +74,11 @@ namespace EnCore.Presentation
             AddSubscription(() => source.PropertyChanged -= onChanged);
         }
 
-        /// <summary> Fires when the frame's Value changes, or the DataSource of a list frame. </summary>
+        /// <summary> Fires when the frame's Value changes, or the items of a list frame's DataSource (not its replacement: a search replaces it with what it found). </summary>
         protected void SubscribeOnValueChanged(INotifyPropertyChanged frame, Action handler)
         {
             if (frame != null && frame.GetType().GetProperty("DataSource") != null)
-                SubscribeOnDataSourceChanged(frame, handler);
+                SubscribeOnCollectionChanged(frame.GetType().GetProperty("DataSource").GetValue(frame) as INotifyCollectionChanged, handler);
             else
                 SubscribeOnPropertyChanged(frame, "Value", handler);
         }

@@ -190,6 +190,17 @@ namespace Android.App
             if (!creating) Looper.MainLooper.Post(Remove, 0);
         }
 
+        static (Activity Activity, int RequestCode)? picker;
+
+        // The host picks a document in the open picker (null cancels it); false when none is open.
+        public static bool PickDocument(Net.Uri uri)
+        {
+            if (picker is not var (activity, code)) return false;
+            picker = null;
+            Looper.MainLooper.Post(() => activity.OnActivityResult(code, uri == null ? Result.Canceled : Result.Ok, uri == null ? null : new Intent { Data = uri }), 0);
+            return true;
+        }
+
         static LaunchMode ModeOf(Type type) => type.GetCustomAttribute<ActivityAttribute>()?.LaunchMode ?? LaunchMode.Multiple;
 
         internal static void Launch(Context from, Intent intent, int requestCode)
@@ -198,6 +209,12 @@ namespace Android.App
             if (type == null && intent.Action == Intent.ActionDial)
             {
                 Console.WriteLine($"[dial {intent.Data}]");
+                return;
+            }
+            if (type == null && intent.Action == Intent.ActionGetContent && from is Activity picking)
+            {
+                Console.WriteLine($"[document picker {intent.Type}]");
+                picker = (picking, requestCode);
                 return;
             }
             if (type == null || !typeof(Activity).IsAssignableFrom(type)) throw new ActivityNotFoundException("No Activity found to handle " + intent);

@@ -62,6 +62,7 @@ namespace Android.Content
         static readonly ContentResolver contentResolver = new ContentResolver();
         static readonly PackageManager packageManager = new PackageManager();
         static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter, Context Context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
+        static readonly List<Intent> sticky = new List<Intent>();
         static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
         static readonly Dictionary<string, object> systemServices = new Dictionary<string, object>();
 
@@ -156,10 +157,14 @@ namespace Android.Content
 
         public void UnbindService(IServiceConnection connection) { }
 
+        // Returns the last sticky broadcast that matches; a null receiver only reads it.
         public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
-            lock (receivers) receivers.Add((receiver, filter, this));
-            return null;
+            lock (receivers)
+            {
+                if (receiver != null) receivers.Add((receiver, filter, this));
+                return sticky.LastOrDefault(i => filter.HasAction(i.Action));
+            }
         }
 
         public void UnregisterReceiver(BroadcastReceiver receiver)
@@ -175,6 +180,17 @@ namespace Android.Content
             lock (receivers) matching = receivers.Where(r => r.Filter.HasAction(intent.Action)).ToList();
             foreach (var r in matching)
                 Looper.MainLooper.Post(() => r.Receiver.OnReceive(r.Context, intent), 0);
+        }
+
+        // A device state the system keeps for later receivers (e.g. the battery level), then delivered as usual.
+        public void SendStickyBroadcast(Intent intent)
+        {
+            lock (receivers)
+            {
+                sticky.RemoveAll(i => i.Action == intent.Action);
+                sticky.Add(intent);
+            }
+            SendBroadcast(intent);
         }
 
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
@@ -207,6 +223,9 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
+        public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
+        public const string ActionBatteryLow = "android.intent.action.BATTERY_LOW";
+        public const string ActionBatteryOkay = "android.intent.action.BATTERY_OKAY";
 
         Bundle extras;
 
@@ -240,6 +259,7 @@ namespace Android.Content
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 
         public string GetStringExtra(string name) => extras?.Get(name) as string;
+        public int GetIntExtra(string name, int defaultValue) => extras?.Get(name) is int i ? i : defaultValue;
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.Get(name) as Java.Lang.Object;
         public IList<string> GetStringArrayListExtra(string name) => extras?.Get(name) as IList<string>;
 

@@ -16,6 +16,11 @@ namespace Android.OS
 
     public class Binder : Java.Lang.Object, IBinder { }
 
+    public static class BatteryManager
+    {
+        public const string ExtraLevel = "level";
+    }
+
     public static class Build
     {
         // What device the app runs on, as the host sets it.
@@ -138,7 +143,9 @@ namespace Android.OS
                         Monitor.Wait(looper.gate, wait);
                     }
                 }
-                next();
+                // Android would end the app here; the stand-in prints it as logcat does and goes on, so a host keeps running.
+                try { next(); }
+                catch (Exception e) { Console.Error.WriteLine("E/AndroidRuntime: FATAL EXCEPTION: main " + e); }
             }
         }
 

@@ -55,18 +55,23 @@ namespace AndroidHost
         {
             SharedPreferences.Folder = prefsFolder;
             looper = Looper.MainLooper;
-            // A restart in the same process (tests) first closes what the last run left on screen.
-            looper.Send(() =>
-            {
-                Dialog.Showing.ToList().ForEach(d => d.Dismiss());
-                Activity.Stack.ToList().ForEach(a => a.Finish());
-            });
+            CloseAll();
             looper.Send(() =>
             {
                 var app = new BeaconMonitoringApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
                 app.OnCreate();
                 var launcher = app.GetType().Assembly.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
                 app.StartActivity(new Intent(app, launcher));
+            });
+        }
+
+        // A restart in the same process (tests) first closes what the last run left on screen.
+        public static void CloseAll()
+        {
+            Looper.MainLooper.Send(() =>
+            {
+                Dialog.Showing.ToList().ForEach(d => d.Dismiss());
+                Activity.Stack.ToList().ForEach(a => a.Finish());
             });
         }
 

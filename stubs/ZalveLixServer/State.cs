@@ -117,6 +117,7 @@ namespace ZalveLixServer
             foreach (var c in Checkpoints)
             {
                 c.StatusTime = DateTime.Now;
+                Interval(c);
                 c.OperatingFrom = DateTime.Today + Hours.From;
                 c.OperatingTo = DateTime.Today + Hours.To;
             }
@@ -341,6 +342,9 @@ namespace ZalveLixServer
                 RegisteredPersonsQuantity = Math.Max(1, persons),
                 Identity = (Enum.TryParse(identity, true, out PositionIdentity id) ? id : PositionIdentity.Unknown).ToString(),
                 TimeSlotId = slotId,
+                // a position with a time slot is to be called within it
+                PostponedCallIntervalBegin = slotId == null ? (DateTime?)null : SlotStart(slotId.Value),
+                PostponedCallIntervalEnd = slotId == null ? (DateTime?)null : SlotStart(slotId.Value).AddMinutes(Hours.SlotMinutes),
                 ServiceId = service?.Id,
                 ServiceName = service?.Name,
                 ServicesIds = service == null ? new long[0] : new[] { service.Id },
@@ -438,6 +442,7 @@ namespace ZalveLixServer
             var shop = ShopByMonitoringId(monitorId);
             foreach (var p in Positions.Where(x => x.StoreId.ToString() == shop.Id && x.CheckoutId == checkpointId && x.PositionState == PositionState.ServiceStarted))
                 Move(p, PositionState.ManualFinished, checkpointId);
+            Interval(Checkpoint(checkpointId));
         }
 
         public void Postpone(long positionId)
@@ -457,11 +462,19 @@ namespace ZalveLixServer
 
         #region Checkpoints
 
+        /// <summary> An open checkpoint serves one time slot from its opening or its last "next group" on. </summary>
+        void Interval(CheckpointDTO c)
+        {
+            c.CurrentTimeSlotStartTime = c.Status == CheckpointStatus.Started ? DateTime.Now : (DateTime?)null;
+            c.ExpectedCurrentTimeSlotStopTime = c.CurrentTimeSlotStartTime?.AddMinutes(Hours.SlotMinutes);
+        }
+
         public void SetStatus(long checkpointId, CheckpointStatus status)
         {
             var c = Checkpoint(checkpointId);
             c.Status = status;
             c.StatusTime = DateTime.Now;
+            Interval(c);
         }
 
         public void UpdateCheckpoint(ApplyCheckpointChangesRequest request)

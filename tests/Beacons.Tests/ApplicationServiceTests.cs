@@ -27,15 +27,19 @@ namespace Beacons.Tests
     public class ApplicationServiceTests
     {
         /// <summary> The line page's parts that these tests use; the dialogs it opens are bound and answered like a tap on their first item. </summary>
-        class LineView : ILineMonitoringPageView, ISelectCheckpointPageView
+        class LineView : ILineMonitoringPageView
         {
+            class SelectView : ISelectCheckpointPageView
+            {
+                public void Close() { }
+            }
+
             public void ShowSelectCheckpointPage(SelectCheckpointPageVM viewModel)
             {
-                FrameBinder.Bind(this, viewModel);
+                FrameBinder.Bind(new SelectView(), viewModel);
                 viewModel.Checkpoints.ItemClick(viewModel.Checkpoints.DataSource.First());
             }
 
-            public void Close() { }
             public void ShowCheckpointMonitoringPage(CheckpointMonitoringPageVM viewModel) { }
             public void ShowMultiVisitorsCheckpointPage(MultiVisitorsCheckpointPageVM viewModel) { }
             public void ShowSimpleMultiVisitorsCheckpointPage(SimpleMultiVisitorsCheckpointPageVM viewModel) { }

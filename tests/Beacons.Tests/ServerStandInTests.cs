@@ -61,9 +61,11 @@ namespace Beacons.Tests
         public async Task ACallIsPushedOnThePositionsWebsocket()
         {
             await SignIn();
+            var surname = Guid.NewGuid().ToString("N");
+            await _api.JoinLine(new JoinLineRequest { StoreId = 1, LineId = 1, VisitorsCount = 1, CustomerFirstName = "Call", CustomerLastName = surname, Mode = "ScreenCall", ServiceId = 1 });
             var pushes = new BlockingCollection<MonitoringPositionDTO[]>();
             await _api.SubscribeOnPositions(CityCenter, pushes.Add, e => { }, () => { });
-            var visitor = Next(pushes).Single(x => x.ReservationCode == "1234");
+            var visitor = Next(pushes).Single(x => x.Customer.Contains(surname));
 
             await _api.ForceCall(new ForceCallServiceRequest { MonitoringId = CityCenter, LineId = visitor.LineId, PositionId = visitor.PositionId, CheckpointId = 2 });
 

@@ -61,7 +61,7 @@ namespace Beacons.Tests
 
         void SignIn(string password)
         {
-            Ok(_host.Run("type server_url_field http://127.0.0.1"));
+            Ok(_host.Run("type server_url_field " + TestApp.ServerUrl));
             Ok(_host.Run("type login_field staff@example.com"));
             Ok(_host.Run("type password_field " + password));
             Tap("login_button");

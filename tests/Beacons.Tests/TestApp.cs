@@ -18,34 +18,41 @@ namespace Beacons.Tests
     /// <summary> Starts the core as the app does, with settings kept in memory in place of the Android store. </summary>
     public static class TestApp
     {
-        static readonly Lazy<Task> Server = new Lazy<Task>(() => ZalveLixServer.Server.StartAsync("http://127.0.0.1:80"));
+        static readonly Lazy<Task> Server = new Lazy<Task>(() => ZalveLixServer.Server.StartAsync(ServerUrl + ":80"));
+
+        /// <summary> The queue-server stand-in that the tests' app talks to, on this machine (port 80: the client drops explicit ports). </summary>
+        public static string ServerUrl => "http://127.0.0.1";
+
+        static void StartServer() => Server.Value.GetAwaiter().GetResult();
 
         public static void Start(params Module[] more)
         {
+            // The pages a host test left open are closed while their services are still registered.
+            AndroidHost.Host.CloseAll();
             var modules = new List<Module> { new CoreModule(), new MemoryStoreModule() };
             modules.AddRange(more);
             Bootstrapper.Run(modules.ToArray());
         }
 
-        /// <summary> The core with the app's connection services, against the queue-server stand-in on http://127.0.0.1. </summary>
+        /// <summary> The core with the app's connection services, against a queue-server stand-in on this machine. </summary>
         public static void StartWithServer()
         {
-            Server.Value.GetAwaiter().GetResult();
+            StartServer();
             Start(new ClientModule());
-            AppSettings.Url = "http://127.0.0.1";
-            AppSettings.SocketUrl = "ws://127.0.0.1";
+            AppSettings.Url = ServerUrl;
+            AppSettings.SocketUrl = ServerUrl.Replace("http", "ws");
         }
 
         /// <summary> The app started as Android starts it, on the host stand-in, against the queue-server stand-in; signed in when asked. </summary>
         public static AndroidHost.Host StartHost(bool signIn = false)
         {
-            Server.Value.GetAwaiter().GetResult();
+            StartServer();
             var host = new AndroidHost.Host();
             host.Start(Path.Combine(Path.GetTempPath(), "beacons-tests", Guid.NewGuid().ToString("N")));
             host.Await("LoginPageActivity");
             if (signIn)
             {
-                host.Run("type server_url_field http://127.0.0.1");
+                host.Run("type server_url_field " + ServerUrl);
                 host.Run("type login_field staff@example.com");
                 host.Run("type password_field staff");
                 host.Run("tap login_button");

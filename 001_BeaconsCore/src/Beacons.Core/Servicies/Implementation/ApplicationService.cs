@@ -126,6 +126,9 @@ namespace Beacons.Core.Servicies.Implementation
         public void ChangeCurrentLine(string lineId)
         {
             _currentShop.CurrentLine = _currentShop.Lines.FirstOrDefault(x => x.LineData.Id == lineId);
+            // The line's page must not see the checkpoints of the line shown before
+            if (_checkpointsLineId != lineId)
+                _currentShop.UpdateCheckpoints(lineId, new CheckpointDTO[0]);
         }
 
         private void ResetShop(ShopDTO shopData)

@@ -190,10 +190,8 @@ namespace Beacons.Droid
 
                 if (!Positions.IsNullOrEmpty())
                 {
-                    var newCalledPosition = Positions.FirstOrDefault(x => (x.PositionState == PositionState.Approved
-                    || x.PositionState == PositionState.Refused
-                    || x.PositionState == PositionState.Served
-                    || x.PositionState == PositionState.Unavailable || x.PositionState == PositionState.ImComibg) && (PreviousPositions.Any(y => y.PositionId == x.PositionId && (y.PositionState == PositionState.Pending || y.PositionState== PositionState.ApproveCanceled))|| !PreviousPositions.Any(y=> y.PositionId == x.PositionId)));
+                    var newCalledPosition = Positions.FirstOrDefault(x => (x.PositionState == PositionState.CalledToCheckPoint
+                    || x.PositionState == PositionState.CalledToCheckPointAfterExtraTime) && (PreviousPositions.Any(y => y.PositionId == x.PositionId && (y.PositionState == PositionState.InLine || y.PositionState== PositionState.InLineExtraTime))|| !PreviousPositions.Any(y=> y.PositionId == x.PositionId)));
 
                     if (newCalledPosition != null)
                     {

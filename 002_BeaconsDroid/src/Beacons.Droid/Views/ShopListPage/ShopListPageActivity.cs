@@ -50,6 +50,23 @@ namespace Beacons.Droid.Views.ShopListPage
             this.BindFrameToChildView(Resource.Id.settings_button, ViewModel.Settings);
         }
 
+        private BatteryReceiver _batteryReceiver;
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            _batteryReceiver = new BatteryReceiver(level => ViewModel.OnBatteryLowLevelChanged?.Invoke(level));
+            var filter = new IntentFilter(Intent.ActionBatteryLow);
+            filter.AddAction(Intent.ActionBatteryOkay);
+            RegisterReceiver(_batteryReceiver, filter);
+        }
+
+        protected override void OnPause()
+        {
+            UnregisterReceiver(_batteryReceiver);
+            base.OnPause();
+        }
+
         public void ShowLoginPage()
         {
             ShowActivity(typeof(LoginPageActivity));
@@ -69,6 +86,23 @@ namespace Beacons.Droid.Views.ShopListPage
         public void ShowSettingsPage(SettingsPageVM viewModel)
         {
             ShowActivity(typeof(SettingsActivity), viewModel);
+        }
+
+        // Battery low: its level from the sticky battery state; battery okay: none
+        private class BatteryReceiver : BroadcastReceiver
+        {
+            private readonly System.Action<int?> _onChanged;
+
+            public BatteryReceiver(System.Action<int?> onChanged)
+            {
+                _onChanged = onChanged;
+            }
+
+            public override void OnReceive(Context context, Intent intent)
+            {
+                var battery = context.RegisterReceiver(null, new IntentFilter(Intent.ActionBatteryChanged));
+                _onChanged(intent.Action == Intent.ActionBatteryLow ? battery?.GetIntExtra(Android.OS.BatteryManager.ExtraLevel, -1) : null);
+            }
         }
     }
 }

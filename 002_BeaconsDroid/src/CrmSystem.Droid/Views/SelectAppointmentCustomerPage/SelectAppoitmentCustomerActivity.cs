@@ -85,7 +85,7 @@ namespace Beacons.Droid.Views.SelectAppointmentCustomerPage
         {
             BeaconMonitoringApplication
                 .ActivityStack
-                .Where(activity => !(activity is AppointmentsPage.AppointmentsActivity))
+                .SkipWhile(activity => !(activity is AppointmentsPage.AppointmentsActivity)).Skip(1)
                 .Foreach(activity => activity.Finish());
         }
         #endregion

@@ -59,7 +59,7 @@ namespace Beacons.Droid.Services
             else
                 Android.Util.Log.Info(TAG, $"Получена ошибка в ответ на запрос №{requestId}: {(int)result.ResponseCode} {FormatResponse(result.Error)}");
 
-            return result;
+            return UpdateConnectionLost(result);
         }
 
         public override async Task<RequestResult> SendPutRequest(string url, HttpContent postData, HttpClient httpClient, HttpClientHandler handler, CancellationToken? token = null, Dictionary<string, string> requestParams = null, string ticket = null)
@@ -78,7 +78,7 @@ namespace Beacons.Droid.Services
             else
                 Android.Util.Log.Info(TAG, $"Получена ошибка в ответ на запрос №{requestId}: {(int)result.ResponseCode} {FormatResponse(result.Error)}");
 
-            return result;
+            return UpdateConnectionLost(result);
         }
 
         public override async Task<RequestResult> SendPostRequest(string url, HttpContent postData, HttpClient httpClient, HttpClientHandler handler, CancellationToken? token = null, Dictionary<string, string> requestParams = null, string ticket = null)
@@ -106,7 +106,7 @@ namespace Beacons.Droid.Services
             else
                 Android.Util.Log.Info(TAG, $"Получена ошибка в ответ на запрос №{requestId}: {(int)result.ResponseCode} {FormatResponse(result.Error)}");
 
-            return result;
+            return UpdateConnectionLost(result);
         }
 
         public override async Task<RequestResult> SendDeleteRequest(string url, HttpClient httpClient, HttpClientHandler handler, CancellationToken? token = null, HttpContent postData = null, Dictionary<string, string> requestParams = null, string ticket = null)
@@ -135,6 +135,19 @@ namespace Beacons.Droid.Services
             else
                 Android.Util.Log.Info(TAG, $"Получена ошибка в ответ на запрос №{requestId}: {(int)result.ResponseCode} {FormatResponse(result.Error)}");
 
+            return UpdateConnectionLost(result);
+        }
+
+        private static DateTime? _connectionLostTime;
+
+        // Counts how long the server has been unreachable, for the connection lost notification of the pages
+        private static RequestResult UpdateConnectionLost(RequestResult result)
+        {
+            if (result.RequestCancelReason == RequestCancelReason.ConnectionFailed || result.RequestCancelReason == RequestCancelReason.Timeout)
+                _connectionLostTime = _connectionLostTime ?? DateTime.Now;
+            else
+                _connectionLostTime = null;
+            AppSettings.ConnectionLostSeconds = _connectionLostTime == null ? 0 : 1 + (int)(DateTime.Now - _connectionLostTime.Value).TotalSeconds;
             return result;
         }
 

@@ -92,7 +92,7 @@ namespace Beacons.Droid.Views.CreateNewCustomerPage
         public void CloseAllAfterAppoitments()
         {
             BeaconMonitoringApplication.ActivityStack
-                .Where(activity => !(activity is Beacons.Droid.Views.AppointmentsPage.AppointmentsActivity))
+                .SkipWhile(activity => !(activity is Beacons.Droid.Views.AppointmentsPage.AppointmentsActivity)).Skip(1)
                 .Foreach(activity =>
                 {
                     activity.Finish();

@@ -238,7 +238,7 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
 
             items = items.OrderBy(x => x.Position.PositionData.WaitingTimeToCall).ToObservableCollection();
 
-            if (Frame.NewVisitor.State != FrameState.Shown)
+            if (Frame.NewVisitor.State == FrameState.Shown)
                 items.Insert(0, new CustomerItemVM(Frame.NewVisitor));
 
             Frame.Items.DataSource = items;
