@@ -162,8 +162,8 @@ namespace AndroidX.Core.Content
 
     public static class PermissionChecker
     {
-        // Permissions the user has granted; a host may grant or revoke.
-        public static ISet<string> Granted { get; } = new HashSet<string>();
+        // Permissions the user has granted; a host may grant or revoke. NFC, a normal permission the manifest asks, is granted at install.
+        public static ISet<string> Granted { get; } = new HashSet<string> { Android.Manifest.Permission.Nfc };
 
         public static int CheckSelfPermission(Context context, string permission) =>
             (int)(Granted.Contains(permission) ? Permission.Granted : Permission.Denied);

@@ -44,11 +44,15 @@ namespace AndroidHost
             "nfc <hex id>                        hold an NFC tag to the reader",
             "beacon [uuid major minor [rssi] [battery]]  list the beacons in range, or show one",
             "beacon hide <uuid> <major> <minor>, beacon clear   take beacons out of range",
+            "beacon service <on|off>             the system stops the beacon scanning service, or starts it again",
             "bluetooth <on|off>                  switch Bluetooth",
+            "battery <level>                     the battery level in percent (low at 15, okay again at 20)",
+            "pick <uri> <file name>              pick a document in the open document picker",
             "quit                                leave",
         };
 
         Looper looper;
+        bool batteryLow;
 
         // Starts the application as Android does; prefsFolder keeps the shared preferences (and so the SID) between runs.
         public void Start(string prefsFolder)
@@ -183,6 +187,8 @@ namespace AndroidHost
                         return string.Join(Environment.NewLine, BeaconRadio.Describe());
                     if (w[1] == "clear")
                         BeaconRadio.Clear();
+                    else if (w[1] == "service")
+                        BeaconRadio.Service(w[2] == "on");
                     else if (w[1] == "hide")
                         BeaconRadio.Hide(w[2], int.Parse(w[3]), int.Parse(w[4]));
                     else
@@ -191,6 +197,17 @@ namespace AndroidHost
                 case "bluetooth":
                     BluetoothAdapter.DefaultAdapter.SetEnabled(w[1] == "on");
                     return "ok";
+                case "battery":
+                    // As Android's battery service: the sticky state on each change, low/okay when the level crosses the warning levels.
+                    var level = int.Parse(w[1]);
+                    Application.Context.SendStickyBroadcast(new Intent(Intent.ActionBatteryChanged).PutExtra(BatteryManager.ExtraLevel, level));
+                    if (batteryLow ? level >= 20 : level <= 15)
+                        Application.Context.SendBroadcast(new Intent((batteryLow = !batteryLow) ? Intent.ActionBatteryLow : Intent.ActionBatteryOkay));
+                    return "ok";
+                case "pick":
+                    var name = Rest(2);
+                    ContentResolver.Provider = uri => uri.ToString() == w[1] ? new[] { new Dictionary<string, string> { ["_display_name"] = name } } : null;
+                    return Activity.PickDocument(global::Android.Net.Uri.Parse(w[1])) ? "ok" : "no document picker is open";
                 default:
                     return "unknown command; type help";
             }
@@ -228,7 +245,10 @@ namespace AndroidHost
         };
 
         static IEnumerable<string> Texts(View v) => v.Visibility != ViewStates.Visible ? Enumerable.Empty<string>()
-            : (v is TextView t && t.Text.Length > 0 ? new[] { t.Text } : Enumerable.Empty<string>()).Concat(v is ViewGroup g ? g.Children.SelectMany(Texts) : Enumerable.Empty<string>());
+            : (v is TextView t && t.Text.Length > 0 ? new[] { t.Text + Faded(t) } : Enumerable.Empty<string>()).Concat(v is ViewGroup g ? g.Children.SelectMany(Texts) : Enumerable.Empty<string>());
+
+        // A view drawn see-through.
+        static string Faded(View v) => v.Alpha < 1 && v.Visibility == ViewStates.Visible ? $" [alpha {v.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture)}]" : "";
 
         static string Quote(string text) => "\"" + text.Replace("\n", "\\n") + "\"";
 
@@ -247,7 +267,7 @@ namespace AndroidHost
                 s.Append(" [disabled]");
             if (v is CompoundButton { Checked: true })
                 s.Append(" [checked]");
-            return s.ToString();
+            return s.Append(Faded(v)).ToString();
         }
 
         static string Describe()

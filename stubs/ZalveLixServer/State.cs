@@ -392,7 +392,8 @@ namespace ZalveLixServer
         public void JoinLine(JoinLineRequest request)
         {
             var line = Line(request.StoreId.ToString(), request.LineId.ToString());
-            if (line.NotActive || line.Finishing)
+            // a line is closed while none of its checkpoints is open
+            if (line.NotActive || line.Finishing || Checkpoints.Where(c => c.LineId == line.Id).All(c => c.Status == CheckpointStatus.Finished))
                 throw ApiError.InvalidState(InvalidStateReason.Line_QueueAlreadyStarted);
             if (!string.IsNullOrEmpty(request.PhoneNumber) && Positions.Any(p => p.LineId == request.LineId && p.PhoneNumber == request.PhoneNumber && Waiting(p)))
                 throw ApiError.InvalidState(InvalidStateReason.Position_IsAlreadyInQueue);

@@ -31,6 +31,7 @@ namespace Beacons.Tests
         {
             _host.Run("beacon clear");
             _host.Run("bluetooth on");
+            _host.Run("beacon service on");
             // Close the pages while the app's services are still registered (the next test may register others)
             Android.OS.Looper.MainLooper.Send(() => Android.App.Activity.Stack.ToList().ForEach(a => a.Finish()));
             Android.OS.Looper.MainLooper.Send(() => { });
@@ -43,9 +44,16 @@ namespace Beacons.Tests
         {
             Ok(_host.Run("item listView 0"));
             _host.Await("Beacon Monitoring");
+            // Ranging fails while the beacon scanning service is down; Try again starts it once the service is back.
+            Ok(_host.Run("beacon service off"));
             Ok(_host.Run("tap Beacon Monitoring"));
-            _host.Await("Desk 1 | Id: 1/2");
+            _host.Await("dialog BeaconErrorDialog");
+            Ok(_host.Run("beacon service on"));
+            Ok(_host.Run("tap button_try_again"));
+            Until(() => !_host.Screen().Contains("dialog"));
             Ok(_host.Run($"beacon {Uuid} 1 1 -65 87"));
+            // The ranged beacon is drawn in full, the others faded.
+            Assert.Contains("[1] Desk 1 [alpha 0.5] | Id: 1/2 [alpha 0.5] |", _host.Await("[0] Entrance | Id: 1/1 |"));
             Ok(_host.Run("item listView 0"));
             Assert.Contains("BeaconInfoPageActivity \"Entrance, Id: 1/1\"", _host.Await("-65 dbm"));
 
@@ -66,23 +74,14 @@ namespace Beacons.Tests
         [Fact]
         public void AnErrorSoundChosenInSettingsPlaysInPlaceOfTheDefault()
         {
-            var provider = Android.Content.ContentResolver.Provider;
-            Android.Content.ContentResolver.Provider = uri => new[] { new System.Collections.Generic.Dictionary<string, string> { ["_display_name"] = "buzzer.ogg" } };
-            try
-            {
-                Ok(_host.Run("tap settings_button"));
-                _host.Await("SettingsActivity");
-                Ok(_host.Run("type error_sound_field"));
-                Assert.True(Android.App.Activity.PickDocument(Android.Net.Uri.Parse("content://media/external/audio/media/42")));
-                _host.Await("buzzer.ogg");
-                Ok(_host.Run("back"));
-                ScanWithTheSlScanner("9999");
-                Until(() => Printed.Contains("[sound content://media/external/audio/media/42]"));
-            }
-            finally
-            {
-                Android.Content.ContentResolver.Provider = provider;
-            }
+            Ok(_host.Run("tap settings_button"));
+            _host.Await("SettingsActivity");
+            Ok(_host.Run("type error_sound_field"));
+            Ok(_host.Run("pick content://media/external/audio/media/42 buzzer.ogg"));
+            _host.Await("buzzer.ogg");
+            Ok(_host.Run("back"));
+            ScanWithTheSlScanner("9999");
+            Until(() => Printed.Contains("[sound content://media/external/audio/media/42]"));
         }
 
         [Fact]
@@ -135,8 +134,7 @@ namespace Beacons.Tests
 
             Ok(_host.Run("back"));
             _host.Await("ShopListPageActivity");
-            Android.App.Application.Context.SendStickyBroadcast(new Android.Content.Intent(Android.Content.Intent.ActionBatteryChanged).PutExtra(Android.OS.BatteryManager.ExtraLevel, 12));
-            Android.App.Application.Context.SendBroadcast(new Android.Content.Intent(Android.Content.Intent.ActionBatteryLow));
+            Ok(_host.Run("battery 12"));
             Until(() => Printed.Contains("/api/Monitoring/sendBatteryLow") && Printed.Contains("\"batteryLevel\": 12"));
         }
 

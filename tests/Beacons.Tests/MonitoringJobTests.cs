@@ -1,9 +1,12 @@
+using System;
+using System.IO;
 using System.Linq;
 using Beacons.Core;
 using Beacons.Core.Models;
 using Beacons.Core.Servicies;
 using Beacons.Core.ViewModels.CheckpointMonitoringPage;
 using Xunit;
+using ZalveLix.SyncApi.Management;
 
 namespace Beacons.Tests
 {
@@ -26,6 +29,11 @@ namespace Beacons.Tests
         void OpenCheckpoint(int shop, int line, string name, string checkpoint, string activity, bool paperRollAlert = true)
         {
             OpenLine(shop, line, name);
+            OpenCheckpoint(checkpoint, activity, paperRollAlert);
+        }
+
+        void OpenCheckpoint(string checkpoint, string activity, bool paperRollAlert = true)
+        {
             Item("customers_list", checkpoint);
             _host.Await(activity);
             if (!paperRollAlert)
@@ -102,6 +110,9 @@ namespace Beacons.Tests
             _host.Await("dialog AlertDialog");
             Ok("dialog positive");
             _host.Await("The QR code of the booking 9999 is not valid");
+            // an NFC card that no visitor holds
+            Ok("nfc 0BADCAFE");
+            Until(() => Android.Widget.Toast.LastText?.Contains("0BADCAFE") == true);
             Assert.Equal(PositionState.ServiceStarted, Visitor("1235").PositionData.PositionState);
         }
 
@@ -126,6 +137,42 @@ namespace Beacons.Tests
             Ok("tap okButton");
             Until(() => Application.Positions.All(x => x.PositionData.ReservationCode != "2001" || x.PositionData.PositionState != PositionState.ServiceStarted));
             _host.Await("#list_visitors ListView 0 items");
+        }
+
+        [Fact]
+        public void GroupCheckpointReadsAnNfcCardAndPostponesAndRemovesTheVisitor()
+        {
+            OpenLine(0, 1, "Guided tours");
+            // the group line lists the visitors who write, each with a Chat button
+            _host.Await("Weber group");
+            Ok("tap Chat");
+            Assert.StartsWith("ChatActivity \"Chat with Weber group\"", _host.Await("We are two, can we join the next tour?"));
+            Ok("back");
+            OpenCheckpoint("Tour start", "MiltiVIsitorsCheckpointActivity");
+            // a card that no visitor holds
+            Ok("nfc 0BADCAFE");
+            _host.Await("dialog AlertDialog");
+            Ok("dialog positive");
+            Ok("nfc 04D5E6F7");
+            Assert.Contains("#reservation_code TextView \"2002\"", _host.Await("late\""));
+            Ok("tap accept_anyway_button");
+            Item("list_visitors", "Weber group");
+            _host.Await("VisitorInfoActivity");
+            Ok("tap ChatLayout");
+            Assert.StartsWith("ChatActivity \"Chat with Weber group\"", _host.Await("ChatActivity"));
+            Ok("back");
+            _host.Await("#PostponeLayout");
+            Ok("tap PostponeLayout");
+            Until(() => Visitor("2002").PositionData.PostponedCall);
+            // postponed, the same card is now early
+            Ok("nfc 04D5E6F7");
+            _host.Await("too early\"");
+            Ok("tap accept_anyway_button");
+            Item("list_visitors", "Weber group");
+            _host.Await("VisitorInfoActivity");
+            Ok("tap RemoveFromLineLayout");
+            Until(() => Application.Positions.All(x => x.PositionData.ReservationCode != "2002"));
+            _host.Await("#list_visitors ListView");
         }
 
         [Fact]
@@ -167,10 +214,16 @@ namespace Beacons.Tests
         {
             OpenCheckpoint(0, 2, "Fitting rooms", "Cabins", "SimpleMultiVisitorsCheckpointActivity");
             _host.Await("Scan the barcode or just add a visitor by reservation number.");
-            Ok("laser 300177");
+            // a card nobody holds, then the visitor's NFC card
+            Ok("nfc 0BADCAFE");
+            _host.Await("#error_text TextView \"Incorrect code 0BADCAFE");
+            Ok("nfc 04A1B2C3");
             var screen = _host.Await("#visitor_arrived_csv VisitorLayout\n");
             Assert.Contains("#visitor_time TextView \"On time!\"", screen);
             Until(() => Visitor("3001").PositionData.PositionState == PositionState.ServiceStarted);
+            // the laser reads the ticket of the same visitor: already checked
+            Ok("laser 300177");
+            _host.Await("#error_title_text TextView \"Already checked\"");
             Ok("menu settings");
             _host.Await("#PlaySoundOnEachScanSwitch SwitchCompat \"\" [checked]");
             Ok("tap PlaySoundOnEachScanSwitch");
@@ -219,6 +272,49 @@ namespace Beacons.Tests
             Assert.Equal(PositionState.ServiceStarted, Visitor("1236").PositionData.PositionState);
             Ok("tap enter_button");
             Until(() => Visitor("1236").PositionData.PositionState == PositionState.ManualFinished);
+        }
+
+        [Fact]
+        public void PositionActionsDialTheVisitorIndicateTheAvailabilityAndHoldTheReservation()
+        {
+            // the devices and the app's log print to the console
+            var printed = new StringWriter();
+            var (console, log) = (Console.Out, Console.Error);
+            Console.SetOut(TextWriter.Synchronized(printed));
+            Console.SetError(Console.Out);
+            Api.Request(x => x.JoinLine(new JoinLineRequest { StoreId = 1, LineId = 1, VisitorsCount = 1, PhoneNumber = "+33644444444", CustomerFirstName = "Marc", CustomerLastName = "Leroy", Mode = "Sms", ServiceId = 1 })).Wait();
+            PositionState State() => Application.Positions.SingleOrDefault(x => x.PositionData.Customer == "Marc Leroy")?.PositionData.PositionState ?? PositionState.Removed;
+            void Actions(string button)
+            {
+                Item("customers_list", "Marc Leroy");
+                _host.Await("dialog PositionActionsDialog");
+                Ok("tap " + button);
+            }
+            OpenLine(0, 0, "Cash desks");
+            Actions("display_contact_button");
+            Until(() => printed.ToString().Contains("[dial tel:+33644444444]"));
+            Ok("tap request_to_approach_button");
+            _host.Await("dialog SelectCheckpointDialog");
+            Ok("item List 1");
+            Until(() => State() == PositionState.CalledToCheckPoint);
+            // called, the staff says when they will be there: "I'm coming" in 3 minutes, at which desk
+            Actions("show_vendor_availability_button");
+            _host.Await("dialog CustomerAlertDialog");
+            Ok("tap dialog_client_im_coming_button");
+            _host.Await("dialog SelectAvailabilityDurationDialog");
+            Ok("tap threeMinutesButton");
+            _host.Await("dialog SelectCheckpointDialog");
+            Ok("item List 1");
+            Until(() => State() == PositionState.NearCheckPoint);
+            Assert.Contains("/api/Monitoring/vendorAccepts", printed.ToString());
+            Actions("put_on_hold_button");
+            Until(() => State() == PositionState.ServiceStarted);
+            Actions("remove_button");
+            _host.Await("dialog ConfirmationDialog");
+            Ok("tap okButton");
+            Until(() => State() == PositionState.Removed);
+            Console.SetOut(console);
+            Console.SetError(log);
         }
     }
 }

@@ -39,6 +39,8 @@ namespace Beacons.Tests
         {
             StartServer();
             Start(new ClientModule());
+            // What arrives from the sockets is applied on the app's main thread, in order, as in the app.
+            Android.OS.Looper.MainLooper.Send(() => Dispatcher.MainContext = SynchronizationContext.Current);
             AppSettings.Url = ServerUrl;
             AppSettings.SocketUrl = ServerUrl.Replace("http", "ws");
         }

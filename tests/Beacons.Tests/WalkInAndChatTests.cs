@@ -138,6 +138,44 @@ namespace Beacons.Tests
         }
 
         [Fact]
+        public async Task AWalkInByEMailIsRefusedWhileTheLineIsClosedAndJoinsOnceItOpens()
+        {
+            var host = TestApp.StartHost(signIn: true);
+            OpenCashDesks(host);
+            Ok(host.Run("tap add_visitor"));
+            host.Await("CreateNewVisitorActivity");
+            Ok(host.Run("type NameTextField eva"));
+            Ok(host.Run("type SurNameTextField post"));
+            Ok(host.Run("tap CreateNewVisitorButtonFrame"));
+            Ok(host.Run("item join_mode_list 1"));
+            host.Await("ServicesChoiceActivity");
+            Ok(host.Run("item servicesList 0"));
+            Ok(host.Run("tap confirmButton"));
+            host.Await("CheckoutTimeActivity");
+            Ok(host.Run("tap Asap"));
+            host.Await("CommentsActivity");
+            Ok(host.Run("tap ignoreButton"));
+            host.Await("EnterEmailActivity");
+            Ok(host.Run("type email_field eva@example"));
+            Assert.Contains("#reg_with_email_button Button \"Add\" [disabled]", host.Screen());
+            Ok(host.Run("type email_field eva@example.com"));
+
+            // Meanwhile the line closes: its desks are finished.
+            await _api.FinishCheckpoint(1);
+            await _api.FinishCheckpoint(2);
+            Ok(host.Run("tap reg_with_email_button"));
+            Assert.StartsWith("EnterEmailActivity", host.Await("The line is unavailable at the moment. Please, try again later."));
+            Ok(host.Run("dialog positive"));
+
+            await _api.StartCheckpoint(1);
+            await _api.StartCheckpoint(2);
+            Ok(host.Run("tap reg_with_email_button"));
+            Assert.StartsWith("LineMonitoringPageActivity", host.Await("Eva Post ("));
+            var eva = (await _api.GetPositions(CityCenter)).Single(x => x.Customer == "Eva Post");
+            Assert.Equal(("Email", PositionState.InLine), (eva.Identity, eva.PositionState));
+        }
+
+        [Fact]
         public async Task ChatShowsTheVisitorsMessagesMarksThemReadAndSendsTheReply()
         {
             var host = TestApp.StartHost(signIn: true);

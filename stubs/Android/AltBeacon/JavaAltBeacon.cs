@@ -39,6 +39,9 @@ namespace AltBeacon
         }
 
         public static void Clear() { lock (beacons) beacons.Clear(); }
+
+        // The system stops AltBeacon's BeaconService (the manager loses its binding), or starts it again.
+        public static void Service(bool running) => JavaAltBeacon.JBeaconManager.SetService(running);
     }
 
     static unsafe class JavaAltBeacon
@@ -198,12 +201,24 @@ namespace AltBeacon
             public bool ParsesIBeacon => Layout != null && Layout.Split(',').Contains("m:2-3=0215");
         }
 
-        sealed class JBeaconManager : JavaSide.JavaObject
+        internal sealed class JBeaconManager : JavaSide.JavaObject
         {
             static JBeaconManager instance;
             public static JBeaconManager Instance => instance ??= new JBeaconManager();
+            static bool serviceRunning = true;
+
+            public static void SetService(bool running)
+            {
+                serviceRunning = running;
+                if (instance == null) return;
+                if (running) Looper.MainLooper.Post(instance.Connect, 0);
+                else lock (instance.consumers) instance.bound = false;
+                instance.Reschedule();
+            }
 
             readonly List<object> consumers = new List<object>();
+            readonly HashSet<object> connected = new HashSet<object>();
+            bool bound; // the manager holds the running service's messenger
             readonly List<object> parsers = new List<object>();
             readonly HashSet<object> rangeNotifiers = new HashSet<object>(), monitorNotifiers = new HashSet<object>();
             readonly List<JRegion> ranged = new List<JRegion>(), monitored = new List<JRegion>();
@@ -228,14 +243,14 @@ namespace AltBeacon
                     case "bind":
                         var consumer = Obj(a[0]);
                         lock (consumers) if (!consumers.Contains(consumer)) consumers.Add(consumer);
-                        Looper.MainLooper.Post(() => JavaSide.CallBack(consumer, "onBeaconServiceConnect"), 0);
+                        Looper.MainLooper.Post(Connect, 0);
                         return null;
                     case "unbind":
-                        lock (consumers) consumers.Remove(Obj(a[0]));
+                        lock (consumers) { consumers.Remove(Obj(a[0])); connected.Remove(Obj(a[0])); bound &= consumers.Count > 0; }
                         Reschedule();
                         return null;
-                    case "isBound": lock (consumers) return consumers.Contains(Obj(a[0]));
-                    case "isAnyConsumerBound": lock (consumers) return consumers.Count > 0;
+                    case "isBound": lock (consumers) return bound && consumers.Contains(Obj(a[0]));
+                    case "isAnyConsumerBound": lock (consumers) return bound && consumers.Count > 0;
                     case "checkAvailability":
                         var adapter = BluetoothAdapter.DefaultAdapter ?? throw JavaSide.Throwable("org/altbeacon/beacon/BleNotAvailableException", "Bluetooth LE not supported by this device");
                         return adapter.IsEnabled;
@@ -262,8 +277,23 @@ namespace AltBeacon
                 }
             }
 
+            // The service connection: once the service runs, each consumer not yet told hears onBeaconServiceConnect.
+            void Connect()
+            {
+                List<object> told;
+                lock (consumers)
+                {
+                    if (!serviceRunning || consumers.Count == 0) return;
+                    bound = true;
+                    told = consumers.Where(connected.Add).ToList();
+                }
+                foreach (var c in told) JavaSide.CallBack(c, "onBeaconServiceConnect");
+                Reschedule();
+            }
+
             object Change(List<JRegion> regions, JRegion region, bool add)
             {
+                lock (consumers) if (!bound) throw JavaSide.Throwable("android/os/RemoteException", "the beacon manager is not bound to its service");
                 lock (regions)
                 {
                     regions.Remove(region);
@@ -277,11 +307,11 @@ namespace AltBeacon
             long Period => (long)Fields[(bool)Fields["BackgroundMode"] ? "BackgroundScanPeriod" : "ForegroundScanPeriod"]
                 + (long)Fields[(bool)Fields["BackgroundMode"] ? "BackgroundBetweenScanPeriod" : "ForegroundBetweenScanPeriod"];
 
-            // Scans while a consumer is bound and a region is ranged or monitored; each cycle ends on the main loop.
+            // Scans while bound to the running service and a region is ranged or monitored; each cycle ends on the main loop.
             void Reschedule()
             {
                 bool active;
-                lock (consumers) lock (ranged) lock (monitored) active = consumers.Count > 0 && (ranged.Count > 0 || monitored.Count > 0);
+                lock (consumers) lock (ranged) lock (monitored) active = bound && (ranged.Count > 0 || monitored.Count > 0);
                 timer?.Dispose();
                 timer = null;
                 if (!active) return;

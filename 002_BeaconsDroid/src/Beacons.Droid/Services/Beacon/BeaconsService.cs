@@ -135,14 +135,14 @@ namespace Beacons.Droid.Services.Beacon
             {
                 return;
             }
-            _startedRangeBeacons = true;
-            _isMonitoringStarted = true;
             foreach (var monitoringBeaconUUID in SupportedBeaconUUIDs)
             {
                 Region monitoringRegion = new Region(monitoringBeaconUUID, Identifier.Parse(monitoringBeaconUUID), null, null);
                 _beaconManager.StartMonitoringBeaconsInRegion(monitoringRegion);
                 _beaconManager.StartRangingBeaconsInRegion(monitoringRegion);
             }
+            _startedRangeBeacons = true;
+            _isMonitoringStarted = true;
         }
 
         public override void StartMixedMonitoring()
