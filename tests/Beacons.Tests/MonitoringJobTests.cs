@@ -176,7 +176,7 @@ namespace Beacons.Tests
         }
 
         [Fact]
-        public void NightClubCheckpointCallsAPersonAndRefusesAnUnknownCode()
+        public void NightClubCheckpointCallsAPersonRefusesAnUnknownCodeAndFinishesTheServiceOnASecondScan()
         {
             OpenCheckpoint(1, 0, "Club entrance", "Door", "NightClubCheckpointActivity", false);
             var screen = _host.Await("Hugo Bernard");
@@ -185,6 +185,16 @@ namespace Beacons.Tests
             _host.Run("wait 4100");
             Ok("laser 000077");
             _host.Await("dialog AlertDialog");
+            Ok("dialog positive");
+            // the called visitor's ticket starts the service; read again, it asks to finish it
+            _host.Run("wait 4100");
+            Ok("laser 400177");
+            Until(() => Visitor("4001").PositionData.PositionState == PositionState.ServiceStarted);
+            _host.Run("wait 4100");
+            Ok("laser 400177");
+            _host.Await("Finish position service?");
+            Ok("tap accept_anyway_button");
+            Until(() => Visitor("4001").PositionData.PositionState == PositionState.ManualFinished);
         }
 
         [Fact]
