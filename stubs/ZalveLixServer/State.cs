@@ -54,7 +54,7 @@ namespace ZalveLixServer
         public int SlotMinutes, Days;
     }
 
-    /// <summary> A seeded position; Joined and Slot are relative to now and to today. </summary>
+    /// <summary> A seeded position; Joined and Slot (the slot that holds that time) are relative to now. </summary>
     public class Visitor
     {
         public string LineId, Code, NfcTagId, Customer, PhoneNumber, Language, Identity;
@@ -123,7 +123,7 @@ namespace ZalveLixServer
             }
             foreach (var v in Visitors)
             {
-                var p = AddPosition(Line(v.LineId), v.Customer, v.PhoneNumber, v.Language, v.Persons, v.Identity, v.Slot == null ? (long?)null : SlotId(DateTime.Today + v.Slot.Value), v.ServiceId, v.Code);
+                var p = AddPosition(Line(v.LineId), v.Customer, v.PhoneNumber, v.Language, v.Persons, v.Identity, v.Slot == null ? (long?)null : SlotId(SlotOf(DateTime.Now + v.Slot.Value)), v.ServiceId, v.Code);
                 p.JoinTime = DateTime.Now + v.Joined;
                 p.NfcTagId = v.NfcTagId;
                 Move(p, v.State, v.CheckpointId);
@@ -271,6 +271,8 @@ namespace ZalveLixServer
         #region Time slots
 
         long SlotId(DateTime start) => (long)(start - SlotBase).TotalSeconds;
+
+        DateTime SlotOf(DateTime time) => time.Date.AddMinutes((int)time.TimeOfDay.TotalMinutes / Hours.SlotMinutes * Hours.SlotMinutes);
 
         DateTime SlotStart(long id) => SlotBase.AddSeconds(id);
 

@@ -121,8 +121,7 @@ namespace Beacons.Tests
         {
             OpenCheckpoint(0, 1, "Guided tours", "Tour start", "MiltiVIsitorsCheckpointActivity");
             Ok("laser 200177");
-            var screen = _host.Await("CheckInActivity");
-            Assert.Contains("late", screen);
+            Assert.StartsWith("CheckInActivity", _host.Await("late\""));
             Ok("tap accept_anyway_button");
             _host.Await("Tanaka family");
             Assert.Equal(PositionState.ServiceStarted, Visitor("2001").PositionData.PositionState);
