@@ -9,22 +9,60 @@ using EnCore.Presentation.Frames;
 
 namespace EnCore.Presentation.Bindings
 {
-    /// <summary> A ListView showing a ListFrame&lt;T&gt;. </summary>
-    public class ListViewWithListFrameBinder : BindingController<ListView, Frame>
+    /// <summary> A view showing a ListFrame&lt;T&gt;: its rows shown again on each change of the frame. </summary>
+    public abstract class ListFrameBinder<TView> : BindingController<TView, Frame>
     {
-        ListCells _cells;
-        RowsAdapter _adapter;
+        private protected ListCells Cells;
+
+        private protected abstract bool ClickOnCell { get; }
+
+        private protected abstract void Attach();
+
+        private protected abstract void Show(List<ListRow> rows);
+
+        private protected abstract void Detach();
 
         protected override void Bind()
         {
             var list = ListFrameAccess.Of(Frame);
             if (list == null)
                 return;
-            _cells = new ListCells(list, View, false);
-            _adapter = new RowsAdapter(_cells);
+            Cells = new ListCells(list, View, ClickOnCell);
             SubscribeOnDataSourceChanged(Frame, Update);
             Frame.ExtentionsChanged += Update;
+            Attach();
             Update();
+        }
+
+        void Update() => RunOnUIThread(() =>
+        {
+            if (Cells != null)
+                Show(Cells.List.Rows());
+        });
+
+        protected override void Unbind()
+        {
+            if (Cells != null)
+            {
+                Frame.ExtentionsChanged -= Update;
+                Detach();
+                Cells.Clear();
+                Cells = null;
+            }
+            base.Unbind();
+        }
+    }
+
+    /// <summary> A ListView showing a ListFrame&lt;T&gt;. </summary>
+    public class ListViewWithListFrameBinder : ListFrameBinder<ListView>
+    {
+        RowsAdapter _adapter;
+
+        private protected override bool ClickOnCell => false;
+
+        private protected override void Attach()
+        {
+            _adapter = new RowsAdapter(Cells);
             var extension = Frame.As<IListFrameToListViewAdapter>();
             if (extension?.CreateTableHeaderView() is View header)
                 View.AddHeaderView(header);
@@ -38,28 +76,20 @@ namespace EnCore.Presentation.Bindings
         {
             var row = _adapter?.Rows.ElementAtOrDefault(e.Position);
             if (row != null && !row.IsHeader)
-                _cells.List.Click(row.Item);
+                Cells.List.Click(row.Item);
         }
 
-        void Update() => RunOnUIThread(() =>
+        private protected override void Show(List<ListRow> rows)
         {
-            if (_adapter == null)
-                return;
-            _adapter.Rows = _cells.List.Rows();
+            _adapter.Rows = rows;
             _adapter.NotifyDataSetChanged();
-        });
+        }
 
-        protected override void Unbind()
+        private protected override void Detach()
         {
-            if (_adapter != null)
-            {
-                Frame.ExtentionsChanged -= Update;
-                View.ItemClick -= OnItemClick;
-                View.Adapter = null;
-                _adapter = null;
-                _cells.Clear();
-            }
-            base.Unbind();
+            View.ItemClick -= OnItemClick;
+            View.Adapter = null;
+            _adapter = null;
         }
 
         class RowsAdapter : BaseAdapter
@@ -84,44 +114,30 @@ namespace EnCore.Presentation.Bindings
     }
 
     /// <summary> A RecyclerView showing a ListFrame&lt;T&gt;. </summary>
-    public class RecyclerViewWithListFrameBinder : BindingController<RecyclerView, Frame>
+    public class RecyclerViewWithListFrameBinder : ListFrameBinder<RecyclerView>
     {
-        ListCells _cells;
         RowsAdapter _adapter;
 
-        protected override void Bind()
+        private protected override bool ClickOnCell => true;
+
+        private protected override void Attach()
         {
-            var list = ListFrameAccess.Of(Frame);
-            if (list == null)
-                return;
-            _cells = new ListCells(list, View, true);
-            _adapter = new RowsAdapter(_cells);
-            SubscribeOnDataSourceChanged(Frame, Update);
-            Frame.ExtentionsChanged += Update;
-            Update();
+            _adapter = new RowsAdapter(Cells);
             if (View.GetLayoutManager() == null)
                 View.SetLayoutManager(new StaggeredGridLayoutManager(1, StaggeredGridLayoutManager.Vertical));
             View.SetAdapter(_adapter);
         }
 
-        void Update() => RunOnUIThread(() =>
+        private protected override void Show(List<ListRow> rows)
         {
-            if (_adapter == null)
-                return;
-            _adapter.Rows = _cells.List.Rows();
+            _adapter.Rows = rows;
             _adapter.NotifyDataSetChanged();
-        });
+        }
 
-        protected override void Unbind()
+        private protected override void Detach()
         {
-            if (_adapter != null)
-            {
-                Frame.ExtentionsChanged -= Update;
-                View.SetAdapter(null);
-                _adapter = null;
-                _cells.Clear();
-            }
-            base.Unbind();
+            View.SetAdapter(null);
+            _adapter = null;
         }
 
         class RowsAdapter : RecyclerView.Adapter
@@ -163,51 +179,31 @@ namespace EnCore.Presentation.Bindings
     }
 
     /// <summary> A LinearLayout showing a ListFrame&lt;T&gt;: a child view per row, made again on each change. </summary>
-    public class ListFrameWithLinearLayoutViewBinder : BindingController<LinearLayout, Frame>
+    public class ListFrameWithLinearLayoutViewBinder : ListFrameBinder<LinearLayout>
     {
-        ListCells _cells;
+        private protected override bool ClickOnCell => true;
 
-        protected override void Bind()
+        private protected override void Attach()
         {
-            var list = ListFrameAccess.Of(Frame);
-            if (list == null)
-                return;
-            _cells = new ListCells(list, View, true);
-            SubscribeOnDataSourceChanged(Frame, Update);
-            Frame.ExtentionsChanged += Update;
-            Update();
         }
 
-        void Update() => RunOnUIThread(() =>
+        private protected override void Show(List<ListRow> rows)
         {
-            if (_cells == null)
-                return;
-            RemoveRows();
-            foreach (var row in _cells.List.Rows())
+            Detach();
+            foreach (var row in rows)
             {
-                var view = _cells.GetView(row, null);
+                var view = Cells.GetView(row, null);
                 if (view != null)
                     View.AddView(view);
             }
-        });
+        }
 
-        void RemoveRows()
+        private protected override void Detach()
         {
             for (var i = 0; i < View.ChildCount; i++)
                 FrameBinder.Unbind(View.GetChildAt(i));
             View.RemoveAllViews();
-            _cells.Clear();
-        }
-
-        protected override void Unbind()
-        {
-            if (_cells != null)
-            {
-                Frame.ExtentionsChanged -= Update;
-                RemoveRows();
-                _cells = null;
-            }
-            base.Unbind();
+            Cells.Clear();
         }
     }
 
