@@ -17,12 +17,13 @@ namespace Beacons.Tests
         const string CityCenter = "e9eaa0c5-658a-4dcb-9d42-01610bf9799d";
         readonly TextWriter _console = Console.Out, _log = Console.Error;
         readonly StringWriter _printed = new StringWriter();
+        readonly TextWriter _printer;
         readonly AndroidHost.Host _host;
 
         public BeaconsAndSignalsTests()
         {
             // The devices print to the console, the app's log goes to the error stream
-            Console.SetOut(TextWriter.Synchronized(_printed));
+            Console.SetOut(_printer = TextWriter.Synchronized(_printed));
             Console.SetError(Console.Out);
             _host = TestApp.StartHost(signIn: true);
         }
@@ -173,7 +174,8 @@ namespace Beacons.Tests
             _host.Await("ShopListPageActivity");
         }
 
-        string Printed => _printed.ToString();
+        // Read under the lock that the synchronized writer takes to write
+        string Printed { get { lock (_printer) return _printed.ToString(); } }
 
         static void Until(Func<bool> condition) => TestApp.Until(condition).GetAwaiter().GetResult();
 

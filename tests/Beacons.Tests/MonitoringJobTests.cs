@@ -289,7 +289,9 @@ namespace Beacons.Tests
             // the devices and the app's log print to the console
             var printed = new StringWriter();
             var (console, log) = (Console.Out, Console.Error);
-            Console.SetOut(TextWriter.Synchronized(printed));
+            var printer = TextWriter.Synchronized(printed);
+            string Printed() { lock (printer) return printed.ToString(); }
+            Console.SetOut(printer);
             Console.SetError(Console.Out);
             Api.Request(x => x.JoinLine(new JoinLineRequest { StoreId = 1, LineId = 1, VisitorsCount = 1, PhoneNumber = "+33644444444", CustomerFirstName = "Marc", CustomerLastName = "Leroy", Mode = "Sms", ServiceId = 1 })).Wait();
             PositionState State() => Application.Positions.SingleOrDefault(x => x.PositionData.Customer == "Marc Leroy")?.PositionData.PositionState ?? PositionState.Removed;
@@ -301,7 +303,7 @@ namespace Beacons.Tests
             }
             OpenLine(0, 0, "Cash desks");
             Actions("display_contact_button");
-            Until(() => printed.ToString().Contains("[dial tel:+33644444444]"));
+            Until(() => Printed().Contains("[dial tel:+33644444444]"));
             Ok("tap request_to_approach_button");
             _host.Await("dialog SelectCheckpointDialog");
             Ok("item List 1");
@@ -315,7 +317,7 @@ namespace Beacons.Tests
             _host.Await("dialog SelectCheckpointDialog");
             Ok("item List 1");
             Until(() => State() == PositionState.NearCheckPoint);
-            Assert.Contains("/api/Monitoring/vendorAccepts", printed.ToString());
+            Assert.Contains("/api/Monitoring/vendorAccepts", Printed());
             Actions("put_on_hold_button");
             Until(() => State() == PositionState.ServiceStarted);
             Actions("remove_button");
