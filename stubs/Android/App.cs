@@ -211,6 +211,12 @@ namespace Android.App
                 Console.WriteLine($"[dial {intent.Data}]");
                 return;
             }
+            // The device's browser takes a web address.
+            if (type == null && intent.Action == Intent.ActionView && intent.Data?.Scheme is "http" or "https")
+            {
+                Console.WriteLine($"[browser {intent.Data}]");
+                return;
+            }
             if (type == null && intent.Action == Intent.ActionGetContent && from is Activity picking)
             {
                 Console.WriteLine($"[document picker {intent.Type}]");

@@ -37,6 +37,15 @@ namespace Beacons.Tests
             Until("ChooseMonitoringActivity", "City Center", Text(TranslationKey.Monitoring_ChooseMonitoringPage_ShopMonitoring),
                 Text(TranslationKey.Monitoring_ChooseMonitoringPage_BeaconMonitoring), Text(TranslationKey.Monitoring_ChooseMonitoringPage_AdminTools),
                 Text(TranslationKey.Monitoring_ChooseMonitoringPage_TerminalManagement), Text(TranslationKey.Monitoring_ChooseMonitoringPage_Reports));
+            // Admin Tools opens the server's address, typed on Login, in the device's browser
+            var (console, printed) = (Console.Out, new StringWriter());
+            var printer = TextWriter.Synchronized(printed);
+            string Printed() { lock (printer) return printed.ToString(); }
+            Console.SetOut(printer);
+            Tap(Text(TranslationKey.Monitoring_ChooseMonitoringPage_AdminTools));
+            TestApp.Until(() => Printed().Contains("[browser " + TestApp.ServerUrl)).GetAwaiter().GetResult();
+            Console.SetOut(console);
+            Until("ChooseMonitoringActivity");
             Ok(_host.Run("back"));
             Until("ShopListPageActivity");
 
