@@ -335,6 +335,8 @@ namespace ZalveLixServer
         MonitoringPositionDTO AddPosition(LineDTO line, string customer, string phone, string language, int persons, string identity, long? slotId, long? serviceId, string code)
         {
             var service = line.Services?.FirstOrDefault(s => s.Id == serviceId);
+            // a group always has its time range: one that joins as soon as possible takes the slot it joins in
+            slotId ??= line.MonitoringMode == "GroupManagement" ? SlotId(SlotOf(DateTime.Now)) : (long?)null;
             var position = new MonitoringPositionDTO
             {
                 PositionId = Positions.Select(p => p.PositionId).DefaultIfEmpty(100).Max() + 1,

@@ -139,6 +139,27 @@ namespace Beacons.Tests
         }
 
         [Fact]
+        public void GroupCheckpointListsAGroupThatJoinedAsSoonAsPossibleWithItsTimeRange()
+        {
+            Api.Request(x => x.JoinLine(new JoinLineRequest { StoreId = 1, LineId = 2, VisitorsCount = 3, PhoneNumber = "+33612345678", CustomerFirstName = "Oskar", CustomerLastName = "Lind", Mode = "Sms", ServiceId = 3 })).Wait();
+            OpenCheckpoint(0, 1, "Guided tours", "Tour start", "MiltiVIsitorsCheckpointActivity");
+            Until(() => Application.Positions.Any(x => x.PositionData.Customer == "Oskar Lind"));
+            var code = Application.Positions.Single(x => x.PositionData.Customer == "Oskar Lind").PositionData.ReservationCode;
+            Ok($"laser {code}01");
+            _host.Await($"Oskar Lind ({code}) | 3 people | Reserved timeslot: ");
+            // opened again, the page lists the group in service, and its visitor page opens
+            Ok("back");
+            OpenCheckpoint("Tour start", "MiltiVIsitorsCheckpointActivity");
+            Item("list_visitors", "Oskar Lind");
+            Assert.Contains("#ReservedPersonsCount TextView \"3 people\"", _host.Await("VisitorInfoActivity"));
+            Ok("back");
+            Ok("tap button_end_service");
+            _host.Await("dialog ConfirmationDialog");
+            Ok("tap okButton");
+            Until(() => Application.Positions.All(x => x.PositionData.ReservationCode != code || x.PositionData.PositionState != PositionState.ServiceStarted));
+        }
+
+        [Fact]
         public void GroupCheckpointReadsAnNfcCardAndPostponesAndRemovesTheVisitor()
         {
             OpenLine(0, 1, "Guided tours");
