@@ -57,6 +57,11 @@ namespace Beacons.Tests
             Assert.Contains("[1] Desk 1 [alpha 0.5] | Id: 1/2 [alpha 0.5] |", _host.Await("[0] Entrance | Id: 1/1 |"));
             Ok(_host.Run("item listView 0"));
             Assert.Contains("BeaconInfoPageActivity \"Entrance, Id: 1/1\"", _host.Await("-65 dbm"));
+            // each new reading of the beacon adds a row while the same beacons stay in range
+            Ok(_host.Run($"beacon {Uuid} 1 1 -81 54"));
+            _host.Await("-81 dbm");
+            Ok(_host.Run($"beacon {Uuid} 1 1 -77 53"));
+            Assert.Contains("-81 dbm", _host.Await("-77 dbm"));
 
             Ok(_host.Run("bluetooth off"));
             _host.Await("dialog BluetoothBlockDialog");

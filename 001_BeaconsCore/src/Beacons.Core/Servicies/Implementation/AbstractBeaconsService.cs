@@ -19,7 +19,8 @@ namespace Beacons.Core.Servicies.Implementation
         protected int LeftTimelapseForNearBeacon { get; private set; }
         protected int DistanceLimitInDbmForNearBeacon { get; private set; }
 
-        // while true, changes of the beacon lists are not announced
+        // while true, the near beacons are not announced; the ranged ones are announced on every scan, since each scan
+        // brings new readings that the beacon info page lists (the beacon list redraws the same beacons)
         protected bool SilentMode { get; set; }
 
         public bool IsInitialized { get => _isInitialized; private set => Set(ref _isInitialized, value, nameof(IsInitialized)); }
@@ -30,7 +31,7 @@ namespace Beacons.Core.Servicies.Implementation
         public IBeacon[] RangedBeacons
         {
             get => _rangedBeacons;
-            protected set { _rangedBeacons = value; if (!SilentMode) FirePropertyChanged(nameof(RangedBeacons)); }
+            protected set { _rangedBeacons = value; FirePropertyChanged(nameof(RangedBeacons)); }
         }
 
         public IBeacon[] NearBeacons
