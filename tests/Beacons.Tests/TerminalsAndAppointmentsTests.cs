@@ -71,6 +71,8 @@ namespace Beacons.Tests
             var screen = _host.Await("TerminalPageActivity");
             Assert.Contains("12 tickets out of 500", screen);
             Assert.Contains("It's running out", screen);
+            // a consumable neither running out nor full reads as no alert
+            _host.Await("#terminalCardsCountState_TextView TextView \"No alert\"");
         }
 
         [Fact]

@@ -377,6 +377,7 @@ namespace Beacons.Core.Languages
             this[TranslationKey.LineClientCalled] = "A visitor of the line has been called";
             this[TranslationKey.CheckpointClientCalled] = "A visitor has been called to the checkpoint";
             this[TranslationKey.SavingMonitoringQueueController_RecordIsNull] = "Nothing is chosen to watch";
+            this[TranslationKey.Monitoring_Terminal_Ok] = "No alert";
         }
 
         #endregion
