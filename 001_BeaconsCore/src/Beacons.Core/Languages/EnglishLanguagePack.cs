@@ -170,12 +170,12 @@ namespace Beacons.Core.Languages
             this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} ticket out of {1}";
             this[TranslationKey.Monitoring_Terminal_MultiTicketsAmount] = "{0} tickets out of {1}";
             this[TranslationKey.Monitoring_Terminal_NfcCards] = "NFC cards";
-            this[TranslationKey.Monitoring_Terminal_ZeroTicketsAmount] = "No card";
-            this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} card out of {1}";
+            this[TranslationKey.Monitoring_Terminal_ZeroCardsAmount] = "No card";
+            this[TranslationKey.Monitoring_Terminal_SingleCardsAmount] = "{0} card out of {1}";
             this[TranslationKey.Monitoring_Terminal_MultiCardsAmount] = "{0} cards out of {1}";
             this[TranslationKey.Monitoring_Terminal_CoinReceiver] = "Coin receiver";
-            this[TranslationKey.Monitoring_Terminal_ZeroTicketsAmount] = "No coin";
-            this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} coin out of {1}";
+            this[TranslationKey.Monitoring_Terminal_ZeroCoinsAmount] = "No coin";
+            this[TranslationKey.Monitoring_Terminal_SingleCoinsAmount] = "{0} coin out of {1}";
             this[TranslationKey.Monitoring_Terminal_MultiCoinsAmount] = "{0} coins out of {1}";
             this[TranslationKey.Monitoring_Terminal_Empty] = "Is empty";
             this[TranslationKey.Monitoring_Terminal_RunningOut] = "It's running out";
