@@ -442,7 +442,14 @@ namespace Beacons.Core.Servicies.Implementation
             {
                 if (_paused || !isWanted())
                     return;
-                await Api.Request(close);
+                try
+                {
+                    await Api.Request(close);
+                }
+                catch (Exception e)
+                {
+                    Extentions.AppCenterManager.ReportIfNeededAndContinue(e);
+                }
                 if (!_paused && isWanted())
                     open();
             }, ReconnectDelay);
