@@ -99,6 +99,8 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
         {
             _view.ScanNfcCard().ContinueWith(async (task) =>
             {
+                if (_view == null)
+                    return;
                 if (task.IsCanceled || task.IsFaulted)
                 {
                     ScanNfcCard();
@@ -277,7 +279,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
             var currentTime = DateTime.UtcNow.AddHours(Frame.Line.TimeZoneOffset);
             foreach (var position in waitingPositions)
             {
-                DateTime? starTime = position.PositionData.PostponedCallIntervalEnd;
+                DateTime? starTime = position.PositionData.PostponedCallIntervalEnd?.AddHours(Frame.Line.TimeZoneOffset);
                 if (starTime != null && starTime.HasValue)
                     if (currentTime - starTime.Value > TimeSpan.FromSeconds(0) && currentTime - starTime.Value <= TimeSpan.FromMinutes(10) ||
                     starTime.Value - currentTime > TimeSpan.FromSeconds(0) && starTime.Value - currentTime <= TimeSpan.FromMinutes(10))
@@ -324,14 +326,17 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
             if ((DateTime.Now - _lastBarcodeScanningTime).TotalSeconds > 4)
             {
                 Frame.LoadingIndicator.Exists = true;
-                var reservationCode = result.Substring(0, 4);
+                var reservationCode = result.Length < 4 ? result : result.Substring(0, 4);
                 var orders = GetPositions().FindAll(x => x.PositionData.ReservationCode == reservationCode);
                 if (orders.Count > 1)
                 {
                     if (result.Length < 9)
                     {
                         var lastOrderToBefinished = orders.OrderBy(x => x.PositionData.PostponedCallIntervalBegin).LastOrDefault();
-                        CheckPositionTime(lastOrderToBefinished);
+                        if (lastOrderToBefinished.PositionData.PostponedCallIntervalBegin.HasValue && lastOrderToBefinished.PositionData.PostponedCallIntervalEnd.HasValue)
+                            CheckPositionTime(lastOrderToBefinished);
+                        else
+                            HandleBarcodeScanResult(result).OnContinue(() => { });
                     }
                     else
                     {
@@ -374,6 +379,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                 AppCenterManager.ReportIfNeededAndContinue(
                     new Exception($"{result} code received from the scanner on MultiVisitorsCheckpointPage")
                     );
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
                 return;
             }
@@ -387,6 +393,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
                 AppCenterManager.ReportIfNeededAndContinue(
                     new Exception($"{code} code received from the scanner on MultiVisitorsCheckpointPage")
                     );
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
                 AddVisitor();
             }
@@ -602,6 +609,7 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
             Application.PositionsUpdated -= OnPositionsUpdated;
             Application.CurrentCheckpointsUpdated -= OnCheckpointsChanged;
             Application.IgnoreNetworkState = false;
+            _view = null;
 
             base.Unbind();
         }
