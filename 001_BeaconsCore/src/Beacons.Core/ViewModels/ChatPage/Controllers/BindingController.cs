@@ -25,6 +25,12 @@ namespace Beacons.Core.ViewModels.ChatPage.Controllers
             Frame.Position.ChatMessages.CollectionChanged += ChatMessages_CollectionChanged;
         }
 
+        protected override void Unbind()
+        {
+            Frame.Position.ChatMessages.CollectionChanged -= ChatMessages_CollectionChanged;
+            base.Unbind();
+        }
+
         private void ChatMessages_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             UpdateMessages();
