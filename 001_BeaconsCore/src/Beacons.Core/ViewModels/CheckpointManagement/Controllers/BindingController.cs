@@ -64,6 +64,12 @@ namespace Beacons.Core.ViewModels.CheckpointManagement.Controllers
 					{
 						Frame.ShowError(Language.Translate(TranslationKey.Monitoring_LineMonitoringPage_CheckpointStateChangedError));
 
+						Frame.SwitchState.Checked = false;
+
+						Frame.SwitchState.ShowAndEnable();
+
+						Frame.ChangeStateProcessIndicator.Exists = false;
+
 						ex.ReportIfNeededAndContinue();
 					}
 				}
@@ -84,6 +90,12 @@ namespace Beacons.Core.ViewModels.CheckpointManagement.Controllers
 						catch (Exception ex)
 						{
 							Frame.ShowError(Language.Translate(TranslationKey.Monitoring_LineMonitoringPage_CheckpointStateChangedError));
+
+							Frame.SwitchState.Checked = true;
+
+							Frame.SwitchState.ShowAndEnable();
+
+							Frame.ChangeStateProcessIndicator.Exists = false;
 
 							ex.ReportIfNeededAndContinue();
 						}
