@@ -50,7 +50,7 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
             if ((DateTime.Now - _lastBarcodeScanningTime).TotalSeconds > 4)
             {
                 Frame.LoadingIndicator.Exists = true;
-                var reservationCode = result.Substring(0, 4);
+                var reservationCode = result.Substring(0, Math.Min(4, result.Length));
                 var positionsByCode = Frame.Positions.Value.FindAll(x => x.PositionData.ReservationCode == reservationCode);
 
                 if (positionsByCode.Count > 1)
@@ -103,6 +103,7 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
             if (result.Length < 2)
             {
                 AppCenterManager.ReportIfNeededAndContinue(new System.Exception(result + " code received from the scanner on MultiVisitorsCheckpointPage"), null, null);
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
                 return;
             }
@@ -116,6 +117,7 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
             else
             {
                 AppCenterManager.ReportIfNeededAndContinue(new System.Exception(receivedCode + " code received from the scanner on MultiVisitorsCheckpointPage"), null, null);
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
                 AddVisitor();
             }
