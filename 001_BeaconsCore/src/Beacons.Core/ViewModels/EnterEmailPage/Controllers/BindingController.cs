@@ -58,6 +58,7 @@ namespace Beacons.Core.ViewModels.EnterEmailPage.Controllers
                 Frame.Email.Text = Frame.Email.Text.Trim();
                 Frame.IsEmailValid.Exists = Regex.IsMatch(Frame.Email.Text, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", RegexOptions.IgnoreCase);
             }
+            else Frame.IsEmailValid.Exists = false;
 
             if (Frame.IsEmailValid.Exists)
                 Frame.ContinueButton.ShowAndEnable();
