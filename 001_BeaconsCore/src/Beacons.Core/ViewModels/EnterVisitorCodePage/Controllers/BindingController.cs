@@ -121,7 +121,7 @@ namespace Beacons.Core.ViewModels.EnterVisitorCodePage.Controllers
             IPosition position = null;
             if (current.Count > 1)
             {
-                position = current.OrderBy((x) => x.PositionData.PostponedCallIntervalBegin.Value).LastOrDefault();
+                position = current.OrderBy((x) => x.PositionData.PostponedCallIntervalBegin).LastOrDefault();
                 AppCenterManager.ReportIfNeededAndContinue(new ManyPositionsPerCodeException(code, current.Count), null, $"Reservation code: {code}; Positions number: {current.Count}");
             }
             else
