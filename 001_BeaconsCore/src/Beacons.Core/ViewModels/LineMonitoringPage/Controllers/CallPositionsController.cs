@@ -109,7 +109,7 @@ namespace Beacons.Core.ViewModels.LineMonitoringPage.Controllers
                         Frame.MonitoringCheckBox.Checked = false;
                     }
                 }
-                if (AppSettings.ChoosedSubscribedLine != null && AppSettingsLine.Id == Frame.LineData.Id)
+                if (AppSettingsLine != null && AppSettingsLine.Id == Frame.LineData.Id)
                 {
                     Frame.MonitoringCheckBox.Checked = true;
                 }
