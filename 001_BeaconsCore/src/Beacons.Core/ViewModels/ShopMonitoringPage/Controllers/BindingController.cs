@@ -115,7 +115,13 @@ namespace Beacons.Core.ViewModels.ShopMonitoringPage.Controllers
             }
 
             Application.CurrentLinesUpdated -= OnLinesChanged;
-            await Application.UnSubscribeOnLines();
+            try
+            {
+                await Application.UnSubscribeOnLines();
+            }
+            catch (Exception)
+            {
+            }
             Application.PositionsUpdated -= OnPositionsUpdated;
             Application.UnSubscribeOnPositions();
             base.Unbind();
