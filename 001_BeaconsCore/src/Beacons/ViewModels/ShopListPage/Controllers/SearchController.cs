@@ -42,7 +42,9 @@ namespace Beacons.Core.ViewModels.ShopListPage.Controllers
             Frame.Items.DataSource = _tmpItems
                 .Where(x => new string(x.ShopName.Text.Normalize(NormalizationForm.FormD)
                     .Where(c => c < 128)
-                    .ToArray()).ToLower().Contains(Frame.Search.Text.ToLower()))
+                    .ToArray()).ToLower().Contains(new string(Frame.Search.Text.Normalize(NormalizationForm.FormD)
+                        .Where(c => c < 128)
+                        .ToArray()).ToLower()))
                 .ToObservableCollection();
         }
     }
