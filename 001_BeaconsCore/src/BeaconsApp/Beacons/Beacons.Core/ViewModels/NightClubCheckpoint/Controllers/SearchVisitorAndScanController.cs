@@ -47,14 +47,17 @@ namespace Beacons.Core.ViewModels.NightClubCheckpoint.Controllers
             if ((DateTime.Now - _lastBarcodeScanningTime).TotalSeconds > 4)
             {
                 Frame.LoadingIndicator.Exists = true;
-                var reservationCode = result.Substring(0, 4);
+                var reservationCode = result.Substring(0, Math.Min(4, result.Length));
                 var lst = GetPositions().FindAll(x => x.PositionData.ReservationCode == reservationCode);
                 if (lst.Count > 1)
                 {
                     if (result.Length < 9)
                     {
                         var position = lst.OrderBy(x => x.PositionData.PostponedCallIntervalBegin).LastOrDefault();
-                        CheckPositionTime(position);
+                        if (position.PositionData.PostponedCallIntervalBegin != null && position.PositionData.PostponedCallIntervalEnd != null)
+                            CheckPositionTime(position);
+                        else
+                            HandleBarcodeScanResult(result).OnContinue(() => { });
                     }
                     else
                         HandleQrCodeScanResult(result, reservationCode).OnContinue(() => { });
@@ -94,6 +97,7 @@ namespace Beacons.Core.ViewModels.NightClubCheckpoint.Controllers
             if (result.Length < 2)
             {
                 Extentions.AppCenterManager.ReportIfNeededAndContinue(new Exception(result + " code received from the scanner on MultiVisitorsCheckpointPage"));
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
                 return;
             }
@@ -104,6 +108,7 @@ namespace Beacons.Core.ViewModels.NightClubCheckpoint.Controllers
             else
             {
                 Extentions.AppCenterManager.ReportIfNeededAndContinue(new Exception(positionCode + " code received from the scanner on MultiVisitorsCheckpointPage"));
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
                 AddVisitor();
             }
