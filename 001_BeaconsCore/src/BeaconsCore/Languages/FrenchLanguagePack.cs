@@ -189,12 +189,12 @@ namespace Beacons.Core.Languages
             this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} ticket de {1}";
             this[TranslationKey.Monitoring_Terminal_MultiTicketsAmount] = "{0} tickets de {1}";
             this[TranslationKey.Monitoring_Terminal_NfcCards] = "Cartes NFC";
-            this[TranslationKey.Monitoring_Terminal_ZeroTicketsAmount] = "Aucune carte";
-            this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} carte de {1}";
+            this[TranslationKey.Monitoring_Terminal_ZeroCardsAmount] = "Aucune carte";
+            this[TranslationKey.Monitoring_Terminal_SingleCardsAmount] = "{0} carte de {1}";
             this[TranslationKey.Monitoring_Terminal_MultiCardsAmount] = "{0} carte de {1}";
             this[TranslationKey.Monitoring_Terminal_CoinReceiver] = "Monnayeur";
-            this[TranslationKey.Monitoring_Terminal_ZeroTicketsAmount] = "Aucune pièce";
-            this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} pièce de {1}";
+            this[TranslationKey.Monitoring_Terminal_ZeroCoinsAmount] = "Aucune pièce";
+            this[TranslationKey.Monitoring_Terminal_SingleCoinsAmount] = "{0} pièce de {1}";
             this[TranslationKey.Monitoring_Terminal_MultiCoinsAmount] = "{0} pièce de {1}";
             this[TranslationKey.Monitoring_Terminal_Empty] = "Est vide";
             this[TranslationKey.Monitoring_Terminal_RunningOut] = "Est bientôt vide";
