@@ -65,16 +65,34 @@ namespace Beacons.Core.ViewModels.TerminalPage.Controllers
 
         private async void FinishTerminal()
         {
-            var s = await Api.Request(x => x.DisableTerminal(Frame.TerminalData.Value.Id));
-            await Application.ForceRefreshTerminals();
+            try
+            {
+                var s = await Api.Request(x => x.DisableTerminal(Frame.TerminalData.Value.Id));
+                await Application.ForceRefreshTerminals();
+            }
+            catch (Exception ex)
+            {
+                Frame.StateCheckBox.Checked = Frame.StateCheckBox.Checked == null ? null : !Frame.StateCheckBox.Checked;
+                Frame.ShowError(Language.Translate(TranslationKey.Monitoring_LineMonitoringPage_CheckpointStateChangedError));
+                AppCenterManager.ReportIfNeededAndContinue(ex);
+            }
             Frame.StateCheckBox.ShowAndEnable();
             Frame.StateLoadingIndicatorFrame.Exists = false;
         }
 
         private async void StartTerminal()
         {
-            var s = await Api.Request(x => x.EnableTerminal(Frame.TerminalData.Value.Id));
-            await Application.ForceRefreshTerminals();
+            try
+            {
+                var s = await Api.Request(x => x.EnableTerminal(Frame.TerminalData.Value.Id));
+                await Application.ForceRefreshTerminals();
+            }
+            catch (Exception ex)
+            {
+                Frame.StateCheckBox.Checked = Frame.StateCheckBox.Checked == null ? null : !Frame.StateCheckBox.Checked;
+                Frame.ShowError(Language.Translate(TranslationKey.Monitoring_LineMonitoringPage_CheckpointStateChangedError));
+                AppCenterManager.ReportIfNeededAndContinue(ex);
+            }
             Frame.StateCheckBox.ShowAndEnable();
             Frame.StateLoadingIndicatorFrame.Exists = false;
         }
