@@ -70,7 +70,7 @@ namespace Beacons.Core.ViewModels.LineMonitoringPage
             Position = position;
             Name.Text = Position.PositionData.GetCustomerNameByPositionIdentity(lineTimeZoneOffset);
             var currentCheckpoint = Application.CurrentCheckpoints.FirstOrDefault(x => x.CheckpointData.Id == Position.PositionData.CheckoutId);
-            PositionAndCalledTime.Text = Position.PositionData.GetStateInfo() + ", " + currentCheckpoint.CheckpointData.Name;
+            PositionAndCalledTime.Text = Position.PositionData.GetStateInfo() + (currentCheckpoint != null ? ", " + currentCheckpoint.CheckpointData.Name : "");
             RangedBeaconName.Text = position.PositionData.RangedBeacons;
             if (RangedBeaconName.Text.IsNullOrEmpty())
                 RangedBeaconName.Hide();
@@ -85,8 +85,8 @@ namespace Beacons.Core.ViewModels.LineMonitoringPage
             {
                 WaitingMode.Key = TranslationKey.Monitoring_CheckpointMonitoring_WaitingModeAppointment;
                 WaitingMode.Parameters = new[] {
-                    position.PositionData.PostponedCallIntervalBegin.Value.AddHours(line.LineData.TimeZoneOffset).ToString("HH:mm", CultureInfo.InvariantCulture),
-                    position.PositionData.PostponedCallIntervalEnd.Value.AddHours(line.LineData.TimeZoneOffset).ToString("HH:mm", CultureInfo.InvariantCulture)
+                    position.PositionData.PostponedCallIntervalBegin.Value.AddHours(line?.LineData.TimeZoneOffset ?? lineTimeZoneOffset).ToString("HH:mm", CultureInfo.InvariantCulture),
+                    position.PositionData.PostponedCallIntervalEnd.Value.AddHours(line?.LineData.TimeZoneOffset ?? lineTimeZoneOffset).ToString("HH:mm", CultureInfo.InvariantCulture)
                 };
             }
             else
@@ -118,13 +118,13 @@ namespace Beacons.Core.ViewModels.LineMonitoringPage
             else
                 VisitorsCount.ShowAndEnable();
 
-            AdditionalInfoName.Text = line.LineData.AdditionalFieldName;
+            AdditionalInfoName.Text = line?.LineData.AdditionalFieldName;
             AdditionalInfoValue.Text = Position.PositionData.AdditionalFieldValue;
             AdditionalInfoName.SetHidden(AdditionalInfoValue.Text.IsNullOrEmpty());
             AdditionalInfoValue.SetHidden(AdditionalInfoValue.Text.IsNullOrEmpty());
 
-            Distance = new MultiLanguageLabel() { Key = TranslationKey.Monitoring_CheckpointMonitoring_Distance };
-            if (!line.LineData.CalculatePositionByGPS ||
+            Distance.Key = TranslationKey.Monitoring_CheckpointMonitoring_Distance;
+            if (line == null || !line.LineData.CalculatePositionByGPS ||
                 Position.PositionData.PositionIdentity == Servicies.PositionIdentity.SMS ||
                 Position.PositionData.PositionIdentity == Servicies.PositionIdentity.PaperTicket ||
                 Position.PositionData.DistanceToStore == null)
