@@ -83,16 +83,38 @@ namespace Beacons.Core.ViewModels.TerminalsManagementPage
 
         async void FinishTerminal()
         {
-            TerminalData.IsEnable = await Api.Request((x) => x.DisableTerminal(TerminalData.Id));
-            StateCheckBox.ShowAndEnable();
-            ChangeProcessIndicatorState?.Invoke(false);
+            try
+            {
+                TerminalData.IsEnable = await Api.Request((x) => x.DisableTerminal(TerminalData.Id));
+                StateCheckBox.ShowAndEnable();
+                ChangeProcessIndicatorState?.Invoke(false);
+            }
+            catch (Exception e)
+            {
+                StateCheckBox.Checked = !StateCheckBox.Checked;
+                StateCheckBox.ShowAndEnable();
+                ChangeProcessIndicatorState?.Invoke(false);
+                ShowErrorAction?.Invoke(Language.Translate(TranslationKey.Monitoring_LineMonitoringPage_CheckpointStateChangedError));
+                AppCenterManager.ReportIfNeededAndContinue(e);
+            }
         }
 
         async void StartTerminal()
         {
-            TerminalData.IsEnable = await Api.Request((x) => x.EnableTerminal(TerminalData.Id));
-            StateCheckBox.ShowAndEnable();
-            ChangeProcessIndicatorState?.Invoke(false);
+            try
+            {
+                TerminalData.IsEnable = await Api.Request((x) => x.EnableTerminal(TerminalData.Id));
+                StateCheckBox.ShowAndEnable();
+                ChangeProcessIndicatorState?.Invoke(false);
+            }
+            catch (Exception e)
+            {
+                StateCheckBox.Checked = !StateCheckBox.Checked;
+                StateCheckBox.ShowAndEnable();
+                ChangeProcessIndicatorState?.Invoke(false);
+                ShowErrorAction?.Invoke(Language.Translate(TranslationKey.Monitoring_LineMonitoringPage_CheckpointStateChangedError));
+                AppCenterManager.ReportIfNeededAndContinue(e);
+            }
         }
 
         ILanguagePack Language
