@@ -37,7 +37,7 @@ namespace Beacons.Core
 
         public override int GetHashCode()
         {
-            var hash = Uuid.GetHashCode() + Identifier.GetHashCode();
+            var hash = StringComparer.OrdinalIgnoreCase.GetHashCode(Uuid);
 
             if (Major.HasValue) hash += Major.Value.GetHashCode();
             if (Minor.HasValue) hash += Minor.Value.GetHashCode();
