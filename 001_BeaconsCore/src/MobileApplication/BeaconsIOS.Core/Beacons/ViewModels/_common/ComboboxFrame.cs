@@ -29,7 +29,8 @@ namespace Beacons.Core.ViewModels._common
                     }
                     else
                     {
-                        if (SelectedValueIndex < 0)
+                        if (SelectedValueIndex < 0 || SelectedValueIndex >= _options.Count
+                            || (_options[SelectedValueIndex].Value != Text && _options[SelectedValueIndex].Description != Text))
                         {
                             var index = -1;
 
@@ -42,7 +43,15 @@ namespace Beacons.Core.ViewModels._common
                                 }
                             }
 
-                            SelectedValueIndex = index;
+                            if (index < 0 && _selectedValueIndex >= 0)
+                            {
+                                _selectedValueIndex = -1;
+                                FirePropertyChanged("SelectedValueIndex");
+                            }
+                            else
+                            {
+                                SelectedValueIndex = index;
+                            }
                         }
                     }
                 }
@@ -74,7 +83,7 @@ namespace Beacons.Core.ViewModels._common
                 _options = value;
                 FirePropertyChanged("Options");
 
-                if (_options == null)
+                if (_options == null || _selectedValueIndex >= _options.Count)
                 {
                     _selectedValueIndex = -1;
                     FirePropertyChanged("SelectedValueIndex");
