@@ -93,6 +93,7 @@ namespace Beacons.Core.ViewModels._common
             set
             {
                 _params = new[] { value };
+                UpdateText();
             }
         }
 
