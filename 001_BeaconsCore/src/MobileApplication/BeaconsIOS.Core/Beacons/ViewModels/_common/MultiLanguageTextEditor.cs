@@ -72,6 +72,7 @@ namespace Beacons.Core.ViewModels._common
             set
             {
                 _params = new[] { value };
+                UpdateHint();
             }
         }
 
