@@ -30,6 +30,10 @@ namespace Beacons.Core.ViewModels.CreateNewCustomerPage.Controllers
                 Frame.Email.Text = Frame.Email.Text.Trim();
                 Frame.IsEmailValid.Exists = Regex.IsMatch(Frame.Email.Text, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", RegexOptions.IgnoreCase);
             }
+            else
+            {
+                Frame.IsEmailValid.Exists = false;
+            }
             if(!Frame.Name.Text.IsNullOrEmpty() && !Frame.LastName.Text.IsNullOrEmpty() &&
                !Frame.Gender.Text.IsNullOrEmpty() && Frame.IsEmailValid.Exists)
             {
