@@ -157,7 +157,8 @@ namespace Beacons.Core.ViewModels.ServicesChoice.Controllers
                 Frame.Services.DataSource = _tmpItems;
                 return;
             }
-            Frame.Services.DataSource = Frame.Services.DataSource.Where(x => new string(x.Name.Text.Normalize(System.Text.NormalizationForm.FormD).Where(c => c < 128).ToArray()).ToLower().Contains(Frame.Search.Text.ToLower())).ToObservableCollection();
+            var search = new string(Frame.Search.Text.Normalize(System.Text.NormalizationForm.FormD).Where(c => c < 128).ToArray()).ToLower();
+            Frame.Services.DataSource = _tmpItems.Where(x => new string(x.Name.Text.Normalize(System.Text.NormalizationForm.FormD).Where(c => c < 128).ToArray()).ToLower().Contains(search)).ToObservableCollection();
         }
     }
 }
