@@ -38,6 +38,7 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
         protected override void Bind()
         {
             _view = View;
+            _needScan = true;
 
             Application.PositionsUpdated += OnPositionsUpdated;
             OnPositionsUpdated();
@@ -104,9 +105,13 @@ namespace Beacons.Core.ViewModels.CheckpointMonitoringPage.Controllers
 
         private void ScanNfcCard()
         {
+            if (!_needScan)
+                return;
             _view.ScanNfcCard()
                  .ContinueWith(async task =>
                  {
+                     if (!_needScan)
+                         return;
                      if (task.IsCanceled || task.IsFaulted)
                      {
                          ScanNfcCard();
