@@ -46,7 +46,7 @@ namespace Beacons.Droid
             get => _positions;
             set
             {
-                PreviousPositions = _positions?.ToArray();
+                PreviousPositions = _positions?.ToArray() ?? new Models.MonitoringPositionDTO[0];
                 _positions = value;
             }
         }
@@ -235,8 +235,9 @@ namespace Beacons.Droid
                 Notification = ShowNotificationService.Notificate(Checkpoint.Name, CurrentLanguage.Translate(TranslationKey.CheckpointClientCalled));
             }
 
-            BeaconMonitoringApplication.TopmostActivity.RunOnUiThread(() => 
-                CustomerAlertDialogService.ShowDialog(BeaconMonitoringApplication.TopmostActivity, newCalledPosition, newCalledPosition.CheckoutId, StopNotificationMedia));
+            var activity = BeaconMonitoringApplication.TopmostActivity;
+            activity?.RunOnUiThread(() => 
+                CustomerAlertDialogService.ShowDialog(activity, newCalledPosition, newCalledPosition.CheckoutId, StopNotificationMedia));
 
             Signalization.StartPlayLoopAlertSound();
         }
