@@ -132,6 +132,7 @@ namespace Android.Widget
         // The image shown, kept as its resource id.
         public int ImageResource { get; private set; }
         public void SetImageResource(int resId) { ImageResource = resId; }
+        public Android.Graphics.Drawables.Drawable Drawable => ImageResource == 0 ? null : new Android.Graphics.Drawables.Drawable(ImageResource);
     }
 
     public class ImageButton : ImageView

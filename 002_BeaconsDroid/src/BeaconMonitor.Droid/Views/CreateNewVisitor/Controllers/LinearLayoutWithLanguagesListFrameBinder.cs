@@ -56,7 +56,7 @@ namespace Beacons.Droid.Views.CreateNewVisitor.Controllers
                     textView.SetTextColor(View.Resources.GetColor(Resource.Color.underline_active));
                 }
                 textView.ApplyTypeface(Font.RobotoMedium);
-                textView.SetWidth(imageView.Width);
+                textView.SetWidth(imageView.Drawable.IntrinsicWidth + imageView.PaddingLeft + imageView.PaddingRight);
                 textView.SetPadding((int)((float)32).DpToPx(), 0, 0, 0);
                 textView.Gravity = GravityFlags.CenterHorizontal;
                 linearLayout1.AddView(textView);
