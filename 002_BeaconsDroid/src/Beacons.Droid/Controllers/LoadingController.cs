@@ -52,7 +52,10 @@ namespace Beacons.Droid.Controllers
 
         protected override void Unbind()
         {
-            View.RetryButton.Click -= _retryButton_Click;
+            if (View.RetryButton != null)
+            {
+                View.RetryButton.Click -= _retryButton_Click;
+            }
 
             base.Unbind();
         }
