@@ -47,8 +47,11 @@ namespace Beacons.Droid.Services
 
                     const string startVersionSing = "<div class=\"content\" itemprop=\"softwareVersion\">";
                     const string endVersionSing = "</div>";
-                    int startVersionIndex = htmlText.IndexOf(startVersionSing) + startVersionSing.Length;
-                    int endVersionIndex = htmlText.IndexOf(endVersionSing, startVersionIndex);
+                    int startSingIndex = htmlText.IndexOf(startVersionSing);
+                    int startVersionIndex = startSingIndex + startVersionSing.Length;
+                    int endVersionIndex = startSingIndex < 0 ? -1 : htmlText.IndexOf(endVersionSing, startVersionIndex);
+                    if (endVersionIndex < 0)
+                        return appVersion;
 
                     string appVersionName = htmlText.Substring(startVersionIndex, endVersionIndex - startVersionIndex).Replace(" ", string.Empty);
 
