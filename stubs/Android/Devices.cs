@@ -62,6 +62,8 @@ namespace Android.Bluetooth
             return gatt;
         }
 
+        internal void Forget(BluetoothGatt gatt) => connections.Remove(gatt);
+
         // The host sends data from the device (e.g. a code read by a paired scanner) to every open connection.
         public void Notify(byte[] value)
         {
@@ -87,6 +89,9 @@ namespace Android.Bluetooth
             Console.WriteLine($"[bluetooth disconnect {Device.Name}]");
             Looper.MainLooper.Post(() => Callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected), 0);
         }
+
+        // Frees the client: the scanner forgets it.
+        public void Close() => Device.Forget(this);
     }
 
     public class BluetoothGattCharacteristic : Java.Lang.Object

@@ -332,6 +332,8 @@ namespace Beacons.Droid.Services.Beacon
             if(_bluetoothGatt != null)
             {
                 _bluetoothGatt.Disconnect();
+                _bluetoothGatt.Close();
+                _bluetoothGatt = null;
             }
         }
 
