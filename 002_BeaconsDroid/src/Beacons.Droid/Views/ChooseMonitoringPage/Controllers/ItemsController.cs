@@ -42,6 +42,8 @@ namespace Beacons.Droid.Views.ChooseMonitoringPage.Controllers
                         topRow.AddView(adminView);
                         adminView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)adminView.LayoutParameters);
                     }
+                    middleRow.AddView(reportsView);
+                    reportsView.LayoutParameters = CreateLayoutParams((LinearLayout.LayoutParams)reportsView.LayoutParameters);
                 }
             }
             else
