@@ -217,7 +217,7 @@ namespace Android.App
                 Console.WriteLine($"[browser {intent.Data}]");
                 return;
             }
-            if (type == null && intent.Action == Intent.ActionGetContent && from is Activity picking)
+            if (type == null && intent.Action == Intent.ActionOpenDocument && from is Activity picking)
             {
                 Console.WriteLine($"[document picker {intent.Type}]");
                 picker = (picking, requestCode);

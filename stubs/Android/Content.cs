@@ -16,7 +16,7 @@ namespace Android.Content
     public enum ActivityFlags
     {
         ClearTask = 0x8000, ReorderToFront = 0x20000, NoHistory = 0x40000000, ClearTop = 0x4000000, NewTask = 0x10000000,
-        SingleTop = 0x20000000,
+        SingleTop = 0x20000000, GrantReadUriPermission = 0x1,
     }
 
     [Flags] public enum Bind { AutoCreate = 1 }
@@ -221,7 +221,6 @@ namespace Android.Content
     {
         public const string ActionDial = "android.intent.action.DIAL";
         public const string ActionView = "android.intent.action.VIEW";
-        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
         public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
         public const string ActionBatteryLow = "android.intent.action.BATTERY_LOW";
@@ -276,6 +275,9 @@ namespace Android.Content
             var rows = Provider?.Invoke(uri);
             return rows == null ? null : new Database.ListCursor(rows);
         }
+
+        // The host's documents stay readable, so there is no grant to keep.
+        public void TakePersistableUriPermission(Net.Uri uri, ActivityFlags modeFlags) { }
     }
 
     public interface ISharedPreferencesEditor

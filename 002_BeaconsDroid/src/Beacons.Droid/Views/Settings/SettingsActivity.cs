@@ -151,7 +151,7 @@ namespace Beacons.Droid.Views.Settings
         {
             var intent = new Intent(Intent.ActionOpenDocument);
             intent.SetType("audio/*");
-            intent.SetAction(Intent.ActionGetContent);
+            intent.SetAction(Intent.ActionOpenDocument);
             StartActivityForResult(intent, requestCode);
         }
 
@@ -183,6 +183,7 @@ namespace Beacons.Droid.Views.Settings
         private void HandleReceivedIntent(Intent data, MultiLanguageTextEditorFrame textEditor, SoundType soundType)
         {
             Android.Net.Uri uri = data.Data;
+            ContentResolver.TakePersistableUriPermission(uri, ActivityFlags.GrantReadUriPermission);
             string name = GetFileName(uri);
             textEditor.Text = name;
 
