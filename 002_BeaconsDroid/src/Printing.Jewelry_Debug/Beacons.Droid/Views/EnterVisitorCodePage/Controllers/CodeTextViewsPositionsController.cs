@@ -21,6 +21,8 @@ namespace Beacons.Droid.Views.EnterVisitorCodePage.Controllers
 			View.FourthLayout.TranslationX = View.Resources.GetDimension(Resource.Dimension.ForthLayoutInitialTranslationXEarning);
 			View.NumericLayout.TranslationY = 350f.DpToPx();
 			_backgroundView = View.FindViewById<Android.Views.View>(Resource.Id.root);
+			View.ContainerLayout.Click += ContainerLayout_Click;
+			View.HeaderView.Click += ContainerLayout_Click;
 			SplitCodeViews();
 		}
 
