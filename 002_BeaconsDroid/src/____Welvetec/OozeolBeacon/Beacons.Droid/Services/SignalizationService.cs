@@ -170,6 +170,8 @@ namespace Beacons.Droid.Services
 
         private Vibrator _vibrator;
 
+        private int _loopGeneration;
+
         public void StartPlayLoopAlertSound()
         {
             try
@@ -195,12 +197,14 @@ namespace Beacons.Droid.Services
 
         private async Task LoopAlert()
         {
-            if (SignalIsPlaying)
+            var generation = ++_loopGeneration;
+
+            while (SignalIsPlaying && generation == _loopGeneration)
+            {
                 PlayAlertSound();
 
-            await Task.Delay(900);
-
-            await LoopAlert();
+                await Task.Delay(900);
+            }
         }
 
         public void StopPlayLoopAlertSound()
