@@ -168,11 +168,12 @@ namespace Beacons.Droid.Services
             Dictionary<string, string> headers = null,
             Dictionary<string, string> requestParams = null)
         {
+            MessageWebSocketRx webSocketClient = null;
             try
             {
                 url = SetRequestParams(url, requestParams, null);
 
-                var webSocketClient = new MessageWebSocketRx();
+                webSocketClient = new MessageWebSocketRx();
 
                 if (!_webSockets.ContainsKey(url))
                     _webSockets.Add(url, webSocketClient);
@@ -225,6 +226,20 @@ namespace Beacons.Droid.Services
             catch (Exception e)
             {
                 Log.Info(TAG, e.Message ?? string.Empty);
+
+                if (webSocketClient != null && _webSockets.ContainsKey(url) && ReferenceEquals(_webSockets[url], webSocketClient))
+                {
+                    _webSockets.Remove(url);
+
+                    if (_webSocketLoggers.ContainsKey(url))
+                    {
+                        _webSocketLoggers[url].Dispose();
+
+                        _webSocketLoggers.Remove(url);
+                    }
+                }
+
+                onError?.Invoke(e);
             }
         }
 
