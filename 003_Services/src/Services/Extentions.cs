@@ -6,15 +6,15 @@ namespace ConnectionBase
     {
         public static Task<Services.RequestResult> WithErrorMessage(this Task<Services.RequestResult> request, string errorMessage)
         {
-            request.ContinueWith((result) =>
+            return request.ContinueWith((result) =>
             {
-                if (result.IsFaulted || result.Exception != null || !result.Result.Succeeded)
+                var response = result.GetAwaiter().GetResult();
+                if (!response.Succeeded)
                 {
-                    result.Result.Error = errorMessage;
+                    response.Error = errorMessage;
                 }
+                return response;
             });
-
-            return request;
         }
     }
 }
