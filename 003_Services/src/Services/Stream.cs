@@ -67,7 +67,7 @@ namespace ConnectionBase.Services
                 }
                 else if (value > _list.Count - 1)
                 {
-                    _position = _list.Count - 1;
+                    _position = Math.Max(_list.Count - 1, 0);
                 }
                 else
                 {
@@ -82,19 +82,22 @@ namespace ConnectionBase.Services
             int end = offset + count;
             int output = 0;
 
-            for (int i = offset; i < end; i++)
+            lock (_list)
             {
-                int pos = currentPos + i - offset;
+                for (int i = offset; i < end; i++)
+                {
+                    int pos = currentPos + i - offset;
 
-                if (pos < _list.Count)
-                {
-                    buffer[i] = _list[pos];
-                    _position++;
-                    output++;
-                }
-                else
-                {
-                    return output;
+                    if (pos < _list.Count)
+                    {
+                        buffer[i] = _list[pos];
+                        _position++;
+                        output++;
+                    }
+                    else
+                    {
+                        return output;
+                    }
                 }
             }
 
@@ -190,13 +193,16 @@ namespace ConnectionBase.Services
                     length = _stream.Read(buf, 0, buf.Length);
                     if (length > 0)
                     {
-                        for (int i = 0; i < length; i++)
+                        lock (_list)
                         {
-                            _list.Add(buf[i]);
+                            for (int i = 0; i < length; i++)
+                            {
+                                _list.Add(buf[i]);
+                            }
                         }
                     }
 
-                    if (_list.Count == TotalLength)
+                    if (length == 0 || _list.Count == TotalLength)
                     {
                         State = State.Downloaded;
                         break;
