@@ -74,7 +74,7 @@ namespace EnCore.Presentation.Bindings
 
         void OnItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var row = _adapter?.Rows.ElementAtOrDefault(e.Position);
+            var row = _adapter?.Rows.ElementAtOrDefault(e.Position - View.HeaderViewsCount);
             if (row != null && !row.IsHeader)
                 Cells.List.Click(row.Item);
         }

@@ -292,6 +292,7 @@ namespace Android.Widget
         public int Selector { get; private set; }
         public void SetSelector(int resID) { Selector = resID; }
         public void AddHeaderView(View view) { headers.Add(view); Refresh(); }
+        public int HeaderViewsCount => headers.Count;
         public void AddFooterView(View view) { footers.Add(view); Refresh(); }
 
         // The item views, in order, without headers and footers.

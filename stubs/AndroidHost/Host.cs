@@ -134,7 +134,8 @@ namespace AndroidHost
                     var view = Find(w[1]);
                     var i = int.Parse(w[2]);
                     if (view is ListView list)
-                        return list.PerformItemClick(list.ItemViews[i], i, list.Adapter.GetItemId(i)) ? "ok" : "not handled";
+                        // As on a device, the clicked position counts the header views.
+                        return list.PerformItemClick(list.ItemViews[i], i + list.HeaderViewsCount, list.Adapter.GetItemId(i)) ? "ok" : "not handled";
                     if (view is Spinner spinner)
                         spinner.SetSelection(i);
                     else
