@@ -246,6 +246,7 @@ namespace Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage.Controllers
             else
             {
                 new Exception(result + " code received from the scanner on SimpleMultiVisitorsCheckpointPage").ReportIfNeededAndContinue();
+                Frame.LoadingIndicator.Exists = false;
                 Frame.ShowError(Language.Translate(TranslationKey.Monitoring_IncorrectCodeFromScanner));
             }
         }
