@@ -180,7 +180,13 @@ namespace Beacons.Core.ViewModels.AppointmentsPage.Controllers
         protected override async void Unbind()
         {
             Application.CurrentLinesUpdated -= UpdateLines;
-            await Application.UnSubscribeOnLines();
+            try
+            {
+                await Application.UnSubscribeOnLines();
+            }
+            catch (Exception)
+            {
+            }
             _appointmentsTimer.Dispose();
             _appointmentsTimer = null;
             base.Unbind();
