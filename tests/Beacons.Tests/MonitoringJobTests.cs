@@ -110,6 +110,13 @@ namespace Beacons.Tests
             _host.Await("dialog AlertDialog");
             Ok("dialog positive");
             _host.Await("The QR code of the booking 9999 is not valid");
+            Ok("dialog positive");
+            // a code too short to be a ticket: the error, and the page leaves its loading state
+            _host.Run("wait 4100");
+            Ok("laser 7");
+            _host.Await("The scanned code is incorrect");
+            Ok("dialog positive");
+            _host.Await("#loadingIndicator ProgressBar [hidden]");
             // an NFC card that no visitor holds
             Ok("nfc 0BADCAFE");
             Until(() => Android.Widget.Toast.LastText?.Contains("0BADCAFE") == true);
@@ -136,6 +143,12 @@ namespace Beacons.Tests
             Ok("tap okButton");
             Until(() => Application.Positions.All(x => x.PositionData.ReservationCode != "2001" || x.PositionData.PositionState != PositionState.ServiceStarted));
             _host.Await("#list_visitors ListView 0 items");
+            // a code too short to be a ticket: the error, and the page leaves its loading state
+            _host.Run("wait 4100");
+            Ok("laser 7");
+            _host.Await("The scanned code is incorrect");
+            Ok("dialog positive");
+            _host.Await("#load_bar ProgressBar [hidden]");
         }
 
         [Fact]

@@ -107,6 +107,9 @@ namespace Beacons.Tests
             Ok("type email_text_field jean.dupont@");
             Assert.EndsWith("is not tappable", _host.Run("tap createNewCustomerButton"));
             Ok("type email_text_field jean.dupont@example.com");
+            Ok("type email_text_field");
+            Assert.EndsWith("is not tappable", _host.Run("tap createNewCustomerButton"));
+            Ok("type email_text_field jean.dupont@example.com");
             Ok("tap createNewCustomerButton");
             _host.Await("Jean Dupont | Email | jean.dupont@example.com | Phone | 0699 | Service | Tour | Time range | 09:00-09:15");
             Assert.StartsWith("AppointmentsActivity", _host.Screen());

@@ -73,6 +73,9 @@ namespace Beacons.Tests
             Assert.Contains("#servicesList ListView 11 items", host.Await("#searchField"));
             Ok(host.Run("type searchField advice"));
             Assert.Contains("#servicesList ListView 2 items", host.Screen());
+            // a new search looks through all the services again
+            Ok(host.Run("type searchField mortgage"));
+            Assert.Contains("#servicesList ListView 1 items", host.Screen());
             Ok(host.Run("type searchField"));
             Assert.Contains("#servicesList ListView 11 items", host.Screen());
             Ok(host.Run("type searchField pension"));
