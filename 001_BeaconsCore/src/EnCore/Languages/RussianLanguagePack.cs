@@ -232,12 +232,12 @@ namespace Beacons.Core.Languages
 			this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} билет из {1}";
 			this[TranslationKey.Monitoring_Terminal_MultiTicketsAmount] = "{0} билетов из {1}";
 			this[TranslationKey.Monitoring_Terminal_NfcCards] = "Карты NFC";
-			this[TranslationKey.Monitoring_Terminal_ZeroTicketsAmount] = "Нет карт";
-			this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} карта из {1}";
+			this[TranslationKey.Monitoring_Terminal_ZeroCardsAmount] = "Нет карт";
+			this[TranslationKey.Monitoring_Terminal_SingleCardsAmount] = "{0} карта из {1}";
 			this[TranslationKey.Monitoring_Terminal_MultiCardsAmount] = "{0} карта из {1}";
 			this[TranslationKey.Monitoring_Terminal_CoinReceiver] = "Наличный расчёт";
-			this[TranslationKey.Monitoring_Terminal_ZeroTicketsAmount] = "Нет монет";
-			this[TranslationKey.Monitoring_Terminal_SingleTicketsAmount] = "{0} монет из {1}";
+			this[TranslationKey.Monitoring_Terminal_ZeroCoinsAmount] = "Нет монет";
+			this[TranslationKey.Monitoring_Terminal_SingleCoinsAmount] = "{0} монет из {1}";
 			this[TranslationKey.Monitoring_Terminal_MultiCoinsAmount] = "{0} монет из {1}";
 			this[TranslationKey.Monitoring_Terminal_Empty] = "Пуст";
 			this[TranslationKey.Monitoring_Terminal_RunningOut] = "Почти пуст";
