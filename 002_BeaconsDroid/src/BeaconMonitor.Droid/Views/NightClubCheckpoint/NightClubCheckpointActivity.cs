@@ -189,7 +189,7 @@ namespace Beacons.Droid.Views.NightClubCheckpoint
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
         {
-            if (requestCode == 123)
+            if (requestCode == PermissionManager.RequestPermissionId)
             {
                 if (grantResults.Select(result => (int)result).All(result => result == 0))
                 {

@@ -427,7 +427,7 @@ namespace Beacons.Droid.Views.CheckpointMonitoringPage
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
-            if (requestCode == 123)
+            if (requestCode == PermissionManager.RequestPermissionId)
             {
                 if (grantResults.Select(result => (int)result).All(result => result == (int)Permission.Granted))
                 {

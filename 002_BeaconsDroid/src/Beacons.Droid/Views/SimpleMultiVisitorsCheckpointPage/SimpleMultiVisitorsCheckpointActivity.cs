@@ -281,7 +281,7 @@ namespace Beacons.Droid.Views.SimpleMultiVisitorsCheckpointPage
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
-            if (requestCode == 123)
+            if (requestCode == PermissionManager.RequestPermissionId)
             {
                 var results = grantResults.Select(result => (int)result);
 

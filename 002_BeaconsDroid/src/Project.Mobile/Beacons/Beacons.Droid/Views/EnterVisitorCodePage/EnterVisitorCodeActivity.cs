@@ -335,7 +335,7 @@ namespace Beacons.Droid.Views.EnterVisitorCodePage
         {
             switch (requestCode)
             {
-                case 123:
+                case PermissionManager.RequestPermissionId:
                     {
                         if (grantResults.Select(x => (int)x).All(result => result == (int)Permission.Granted))
                         {
