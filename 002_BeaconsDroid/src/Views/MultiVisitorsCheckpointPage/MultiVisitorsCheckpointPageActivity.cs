@@ -94,7 +94,7 @@ namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
                 RegisterReceiver(_receiver, filter);
             }
             var result = PermissionChecker.CheckSelfPermission(this, Android.Manifest.Permission.Nfc); 
-            if (result == 0)
+            if (result == (int)Permission.Granted)
             {
                 SetupForegroundDispatch();
             }
@@ -107,7 +107,7 @@ namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
                 UnregisterReceiver(_receiver);
             }
             var result = PermissionChecker.CheckSelfPermission(this, Android.Manifest.Permission.Nfc);
-            if (_nfcAdapter != null && result == 0)
+            if (_nfcAdapter != null && result == (int)Permission.Granted)
             {
                 _nfcAdapter.DisableForegroundDispatch(this);
             }
@@ -264,7 +264,7 @@ namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
         {
             if (requestCode == PermissionManager.RequestPermissionId)
             {
-                if (grantResults.Select(result => (int) result).All(result => result == 0))
+                if (grantResults.Select(result => (int) result).All(result => result == (int)Permission.Granted))
                 {
                     ScanBarcodeByCamera();
                 }

@@ -191,7 +191,7 @@ namespace Beacons.Droid.Views.NightClubCheckpoint
         {
             if (requestCode == PermissionManager.RequestPermissionId)
             {
-                if (grantResults.Select(result => (int)result).All(result => result == 0))
+                if (grantResults.Select(result => (int)result).All(result => result == (int)Permission.Granted))
                 {
                     this.ScanBarcodeByCamera();
                 }
