@@ -87,11 +87,11 @@ namespace Beacons.Droid.Views.EnterVisitorCodePage
             {
                 x.CreateCellViewFunc = (type) =>
                 {
-                    return new CodeCell(this as Context);
+                    return new CodeCell(this);
                 };
                 x.CreateTableHeaderViewFunc = () =>
                 {
-                    HeaderView = View.Inflate(this as Context, Resource.Layout.first_code_cell, null);
+                    HeaderView = View.Inflate(this, Resource.Layout.first_code_cell, null);
                     ContainerLayout = HeaderView.FindViewById<RelativeLayout>(Resource.Id.container_layout);
                     CodeHint = HeaderView.FindViewById<TextView>(Resource.Id.code_hint);
                     FirstTextView = HeaderView.FindViewById<TextView>(Resource.Id.first_text_view);
@@ -115,7 +115,7 @@ namespace Beacons.Droid.Views.EnterVisitorCodePage
                 };
                 x.CreateSectionHeaderViewFunc = (category) =>
                 {
-                    return new CodesSectionHeaderView(this as Context);
+                    return new CodesSectionHeaderView(this);
                 };
                 x.BindSectionHeaderViewAction = (view, category) =>
                 {
@@ -123,7 +123,7 @@ namespace Beacons.Droid.Views.EnterVisitorCodePage
                 };
                 x.CreateTableFooterViewFunc = () =>
                 {
-                    return new TextView(this as Context)
+                    return new TextView(this)
                     {
                         Text = "    "
                     };

@@ -37,11 +37,7 @@ namespace Beacons.Core.ViewModels.TerminalPage.Controllers
                 }
                 else
                 {
-                    TranslationKey key = TranslationKey.Monitoring_TerminalsManagement_CloseTerminal;
-                    var title = key;
-                    var onYes = new Action(FinishTerminal);
-                    var onNo = new Action(OnNo);
-                    View?.ShowConfirmationMessage(new ConfirmationPageVM(title, new string[0], onYes, onNo));
+                    View?.ShowConfirmationMessage(new ConfirmationPageVM(TranslationKey.Monitoring_TerminalsManagement_CloseTerminal, new string[0], FinishTerminal, OnNo));
 
                 }
             }
@@ -67,7 +63,7 @@ namespace Beacons.Core.ViewModels.TerminalPage.Controllers
         {
             try
             {
-                var s = await Api.Request(x => x.DisableTerminal(Frame.TerminalData.Value.Id));
+                await Api.Request(x => x.DisableTerminal(Frame.TerminalData.Value.Id));
                 await Application.ForceRefreshTerminals();
             }
             catch (Exception ex)
@@ -84,7 +80,7 @@ namespace Beacons.Core.ViewModels.TerminalPage.Controllers
         {
             try
             {
-                var s = await Api.Request(x => x.EnableTerminal(Frame.TerminalData.Value.Id));
+                await Api.Request(x => x.EnableTerminal(Frame.TerminalData.Value.Id));
                 await Application.ForceRefreshTerminals();
             }
             catch (Exception ex)
