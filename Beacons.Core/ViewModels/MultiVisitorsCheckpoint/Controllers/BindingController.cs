@@ -279,10 +279,10 @@ namespace Beacons.Core.ViewModels.MultiVisitorsCheckpoint.Controllers
             var currentTime = DateTime.UtcNow.AddHours(Frame.Line.TimeZoneOffset);
             foreach (var position in waitingPositions)
             {
-                DateTime? starTime = position.PositionData.PostponedCallIntervalEnd?.AddHours(Frame.Line.TimeZoneOffset);
-                if (starTime != null && starTime.HasValue)
-                    if (currentTime - starTime.Value > TimeSpan.FromSeconds(0) && currentTime - starTime.Value <= TimeSpan.FromMinutes(10) ||
-                    starTime.Value - currentTime > TimeSpan.FromSeconds(0) && starTime.Value - currentTime <= TimeSpan.FromMinutes(10))
+                DateTime? endTime = position.PositionData.PostponedCallIntervalEnd?.AddHours(Frame.Line.TimeZoneOffset);
+                if (endTime != null && endTime.HasValue)
+                    if (currentTime - endTime.Value > TimeSpan.FromSeconds(0) && currentTime - endTime.Value <= TimeSpan.FromMinutes(10) ||
+                    endTime.Value - currentTime > TimeSpan.FromSeconds(0) && endTime.Value - currentTime <= TimeSpan.FromMinutes(10))
                     {
                         waiting += position.PositionData.RegisteredPersonsQuantity;
                     }

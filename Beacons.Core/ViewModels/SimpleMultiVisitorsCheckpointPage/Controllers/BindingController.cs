@@ -211,9 +211,9 @@ namespace Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage.Controllers
                     }
                 }
             }
-            catch (Exception _)
+            catch (Exception ex)
             {
-                _.ReportIfNeededAndContinue();
+                ex.ReportIfNeededAndContinue();
 
                 Frame.LoadingIndicator.Exists = false;
             }
@@ -282,9 +282,9 @@ namespace Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage.Controllers
                     QrString = result
                 }));
             }
-            catch (Exception _)
+            catch (Exception ex)
             {
-                _.ReportIfNeededAndContinue();
+                ex.ReportIfNeededAndContinue();
             }
 
             if (byteData == null)
@@ -332,9 +332,9 @@ namespace Beacons.Core.ViewModels.SimpleMultiVisitorsCheckpointPage.Controllers
                                 ex.Reason == InvalidRequestArgumentsReason.PositionAlreadyServed ||
                                 ex.Reason == InvalidRequestArgumentsReason.PositionServiceStarted);
             }
-            catch (Exception _)
+            catch (Exception ex)
             {
-                _.ReportIfNeededAndContinue();
+                ex.ReportIfNeededAndContinue();
 
                 var message = Language.Translate(TranslationKey.Monitoring_ServerIsNotResponding);
                 ShowErrorScreen(code, message);
