@@ -35,7 +35,6 @@ using AndroidX.Core.Content;
 using Java.Lang;
 using Exception = System.Exception;
 using String = System.String;
-using Textview = Android.Widget.TextView;
 
 namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
 {
@@ -43,16 +42,16 @@ namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
     public class MiltiVIsitorsCheckpointActivity : BindableActivity<MultiVisitorsCheckpointPageVM>,
         IMultiVisitorsCheckpointPageView
     {
-        private Textview _statusText;
-        private Textview _intervalDurationText;
-        private Textview _occupiedText;
-        private Textview _freeText;
-        private Textview _waitingText;
-        private Textview _occupiedNumber;
-        private Textview _freeNumber;
-        private Textview _waitingNumber;
-        private Textview _addVisitorText;
-        private Textview _endServiceText;
+        private TextView _statusText;
+        private TextView _intervalDurationText;
+        private TextView _occupiedText;
+        private TextView _freeText;
+        private TextView _waitingText;
+        private TextView _occupiedNumber;
+        private TextView _freeNumber;
+        private TextView _waitingNumber;
+        private TextView _addVisitorText;
+        private TextView _endServiceText;
         private ProgressBar _loadBar;
 
         private BarcodeReceiver _receiver;
@@ -117,16 +116,16 @@ namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
         public override void InitializeControls()
         {
             base.InitializeControls();
-            _statusText = FindViewById<Textview>(Resource.Id.text_status);
-            _intervalDurationText = FindViewById<Textview>(Resource.Id.text_interval_duration);
-            _occupiedText = FindViewById<Textview>(Resource.Id.text_occupied);
-            _freeText = FindViewById<Textview>(Resource.Id.text_free);
-            _waitingText = FindViewById<Textview>(Resource.Id.text_waiting);
-            _occupiedNumber = FindViewById<Textview>(Resource.Id.text_occupied_number);
-            _freeNumber = FindViewById<Textview>(Resource.Id.text_free_number);
-            _waitingNumber = FindViewById<Textview>(Resource.Id.text_waiting_number);
-            _addVisitorText = FindViewById<Textview>(Resource.Id.text_add_visitor);
-            _endServiceText = FindViewById<Textview>(Resource.Id.text_end_service);
+            _statusText = FindViewById<TextView>(Resource.Id.text_status);
+            _intervalDurationText = FindViewById<TextView>(Resource.Id.text_interval_duration);
+            _occupiedText = FindViewById<TextView>(Resource.Id.text_occupied);
+            _freeText = FindViewById<TextView>(Resource.Id.text_free);
+            _waitingText = FindViewById<TextView>(Resource.Id.text_waiting);
+            _occupiedNumber = FindViewById<TextView>(Resource.Id.text_occupied_number);
+            _freeNumber = FindViewById<TextView>(Resource.Id.text_free_number);
+            _waitingNumber = FindViewById<TextView>(Resource.Id.text_waiting_number);
+            _addVisitorText = FindViewById<TextView>(Resource.Id.text_add_visitor);
+            _endServiceText = FindViewById<TextView>(Resource.Id.text_end_service);
             _loadBar = FindViewById<ProgressBar>(Resource.Id.load_bar);
             SetupTypefaces();
         }
@@ -230,7 +229,7 @@ namespace Beacons.Droid.Views.MultiVisitorsCheckpointPage
         private View CreateSectionHeaderViewFunc(String text)
         {
             var view = View.Inflate(this, Resource.Layout.view_visitor_list_item, null);
-            var textView = view.FindViewById<Textview>(Resource.Id.text_name);
+            var textView = view.FindViewById<TextView>(Resource.Id.text_name);
             textView.ApplyTypeface(Font.RobotoMedium);
             textView.Text = text;
             if (text.IsNullOrEmpty())
