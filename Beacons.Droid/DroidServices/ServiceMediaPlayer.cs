@@ -22,7 +22,6 @@ namespace Beacons.Droid.DroidServices
 		{
 			try
 			{
-				Application.Context.Assets.OpenFd(GetUriBySoundType().Path);
 				SetDataSource(Application.Context, GetUriBySoundType());
 				Prepare();
 			}
