@@ -26,7 +26,6 @@ using Application = Android.App.Application;
 namespace Beacons.Droid
 {
     [Service]
-    [IntentFilter(new[] { "android.intent.action.BOOT_COMPLETED" }, Priority = 1000)]
     public class CheckpointBeaconDroidService : Service
     {
         internal static NotificationManagerCompat NotificationManager => NotificationManagerCompat.From(Application.Context);

@@ -222,6 +222,7 @@ namespace Android.Content
         public const string ActionDial = "android.intent.action.DIAL";
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
+        public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
         public const string ActionBatteryLow = "android.intent.action.BATTERY_LOW";
         public const string ActionBatteryOkay = "android.intent.action.BATTERY_OKAY";

@@ -55,7 +55,8 @@ namespace AndroidHost
         bool batteryLow;
 
         // Starts the application as Android does; prefsFolder keeps the shared preferences (and so the SID) between runs.
-        public void Start(string prefsFolder)
+        // After the device restarts (boot), Android starts it for the receivers of BOOT_COMPLETED, with no activity.
+        public void Start(string prefsFolder, bool boot = false)
         {
             SharedPreferences.Folder = prefsFolder;
             looper = Looper.MainLooper;
@@ -64,8 +65,12 @@ namespace AndroidHost
             {
                 var app = new BeaconMonitoringApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
                 app.OnCreate();
-                var launcher = app.GetType().Assembly.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-                app.StartActivity(new Intent(app, launcher));
+                var types = app.GetType().Assembly.GetTypes();
+                if (boot)
+                    foreach (var receiver in types.Where(t => t.GetCustomAttribute<BroadcastReceiverAttribute>() != null && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(Intent.ActionBootCompleted))))
+                        ((BroadcastReceiver)Activator.CreateInstance(receiver)).OnReceive(app, new Intent(Intent.ActionBootCompleted));
+                else
+                    app.StartActivity(new Intent(app, types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)));
             });
         }
 
@@ -317,12 +322,12 @@ namespace AndroidHost
 
     public static class Program
     {
-        // Argument or ANDROIDHOST_PREFS: the shared preferences folder (default under the user's app data).
+        // Argument or ANDROIDHOST_PREFS: the shared preferences folder (default under the user's app data); --boot: started as after the device restarts.
         public static void Main(string[] args)
         {
             var host = new Host();
-            host.Start(args.FirstOrDefault() ?? Environment.GetEnvironmentVariable("ANDROIDHOST_PREFS")
-                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BeaconMonitor", "shared_prefs"));
+            host.Start(args.FirstOrDefault(a => a != "--boot") ?? Environment.GetEnvironmentVariable("ANDROIDHOST_PREFS")
+                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BeaconMonitor", "shared_prefs"), args.Contains("--boot"));
             Console.WriteLine("Type help for the commands.");
             Console.WriteLine(host.Screen());
             string line;

@@ -123,6 +123,40 @@ namespace Beacons.Tests
         }
 
         [Fact]
+        public void AWatchedCheckpointIsWatchedAgainOnceTheDeviceHasRestarted()
+        {
+            Ok(_host.Run("item listView 0"));
+            _host.Await("Place monitoring");
+            Ok(_host.Run("tap Place monitoring"));
+            _host.Await("Cash desks");
+            Ok(_host.Run("item lines_list 0"));
+            _host.Await("[1] Desk 2");
+            Ok(_host.Run("item customers_list 1"));
+            _host.Await("TerminalPaperRollOutPageDialog");
+            Ok(_host.Run("tap later_button"));
+            Ok(_host.Run("tap SwitcherIsMonitoringActive"));
+            Until(() => Printed.Contains("[foreground notification Desk 2"));
+
+            // The device restarts: Android starts the app, with the settings it kept, for its receivers of the boot broadcast.
+            var restart = new System.Diagnostics.ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "AndroidHost"), Android.Content.SharedPreferences.Folder + " --boot") { RedirectStandardInput = true, RedirectStandardOutput = true };
+            using (var restarted = System.Diagnostics.Process.Start(restart))
+            {
+                var printed = new StringBuilder();
+                restarted.OutputDataReceived += (sender, e) => { lock (printed) printed.AppendLine(e.Data); };
+                restarted.BeginOutputReadLine();
+                try
+                {
+                    TestApp.Until(() => { lock (printed) return printed.ToString().Contains("[foreground notification Desk 2: Watching the checkpoint Desk 2]"); }, 30000).GetAwaiter().GetResult();
+                }
+                finally
+                {
+                    restarted.Kill();
+                }
+            }
+            Ok(_host.Run("tap SwitcherIsMonitoringActive"));
+        }
+
+        [Fact]
         public void AProxyThatIsDownLosesTheConnectionUntilItIsTurnedOffAndTheLowBatteryIsReported()
         {
             SetProxy("tap use_proxy_checkbox", "type proxy_address_field http://127.0.0.1", "type proxy_port_field 9");
