@@ -213,6 +213,7 @@ namespace Beacons.Droid
             }
             catch (Exception)
             {
+                await Task.Delay(3000);
                 await UpdatePositions();
             }
         }

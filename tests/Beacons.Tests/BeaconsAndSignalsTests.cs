@@ -125,15 +125,7 @@ namespace Beacons.Tests
         [Fact]
         public void AWatchedCheckpointIsWatchedAgainOnceTheDeviceHasRestarted()
         {
-            Ok(_host.Run("item listView 0"));
-            _host.Await("Place monitoring");
-            Ok(_host.Run("tap Place monitoring"));
-            _host.Await("Cash desks");
-            Ok(_host.Run("item lines_list 0"));
-            _host.Await("[1] Desk 2");
-            Ok(_host.Run("item customers_list 1"));
-            _host.Await("TerminalPaperRollOutPageDialog");
-            Ok(_host.Run("tap later_button"));
+            OpenDesk2();
             Ok(_host.Run("tap SwitcherIsMonitoringActive"));
             Until(() => Printed.Contains("[foreground notification Desk 2"));
 
@@ -153,6 +145,25 @@ namespace Beacons.Tests
                     restarted.Kill();
                 }
             }
+            Ok(_host.Run("tap SwitcherIsMonitoringActive"));
+        }
+
+        [Fact]
+        public void AWatchedCheckpointAsksAServerThatCannotBeReachedOnceEvery3Seconds()
+        {
+            OpenDesk2();
+            Ok(_host.Run("tap SwitcherIsMonitoringActive"));
+            Until(() => Printed.Contains("[foreground notification Desk 2"));
+            for (var page = 0; page < 4; page++)
+                Ok(_host.Run("back"));
+            _host.Await("ShopListPageActivity \"");
+            SetProxy("tap use_proxy_checkbox", "type proxy_address_field http://127.0.0.1", "type proxy_port_field 9");
+            var asked = Printed.Length;
+            _host.Run("wait 4000");
+            Assert.InRange(Printed.Substring(asked).Split("/api/Monitoring/monitorPositions").Length - 1, 1, 2);
+
+            SetProxy("tap use_proxy_checkbox");
+            OpenDesk2();
             Ok(_host.Run("tap SwitcherIsMonitoringActive"));
         }
 
@@ -201,6 +212,19 @@ namespace Beacons.Tests
             {
                 Android.Bluetooth.BluetoothAdapter.DefaultAdapter.BondedDevices.Remove(scanner);
             }
+        }
+
+        void OpenDesk2()
+        {
+            Ok(_host.Run("item listView 0"));
+            _host.Await("Place monitoring");
+            Ok(_host.Run("tap Place monitoring"));
+            _host.Await("Cash desks");
+            Ok(_host.Run("item lines_list 0"));
+            _host.Await("[1] Desk 2");
+            Ok(_host.Run("item customers_list 1"));
+            _host.Await("TerminalPaperRollOutPageDialog");
+            Ok(_host.Run("tap later_button"));
         }
 
         void SetProxy(params string[] commands)
