@@ -196,14 +196,7 @@ namespace Beacons.Tests
             Android.Bluetooth.BluetoothAdapter.DefaultAdapter.BondedDevices.Add(scanner);
             try
             {
-                Ok(_host.Run("item listView 0"));
-                _host.Await("Place monitoring");
-                Ok(_host.Run("tap Place monitoring"));
-                _host.Await("Cash desks");
-                Ok(_host.Run("item lines_list 0"));
-                _host.Await("Desk 1");
-                Ok(_host.Run("item customers_list 2"));
-                _host.Await("CheckpointMonitoringActivity");
+                OpenDesk(2, "Desk 1");
                 Until(() => Printed.Contains("[bluetooth connect SL-20 scanner]"));
                 // The scanner sends the ticket's 4-character code followed by its other data.
                 Android.OS.Looper.MainLooper.Send(() => scanner.Notify(Encoding.ASCII.GetBytes(code).Concat(new byte[16]).ToArray()));
@@ -214,16 +207,22 @@ namespace Beacons.Tests
             }
         }
 
-        void OpenDesk2()
+        // The checkpoint page of a desk of City Center's cash desks, under its paper roll alert
+        void OpenDesk(int item, string desk)
         {
             Ok(_host.Run("item listView 0"));
             _host.Await("Place monitoring");
             Ok(_host.Run("tap Place monitoring"));
             _host.Await("Cash desks");
             Ok(_host.Run("item lines_list 0"));
-            _host.Await("[1] Desk 2");
-            Ok(_host.Run("item customers_list 1"));
+            _host.Await($"[{item}] {desk}");
+            Ok(_host.Run($"item customers_list {item}"));
             _host.Await("TerminalPaperRollOutPageDialog");
+        }
+
+        void OpenDesk2()
+        {
+            OpenDesk(1, "Desk 2");
             Ok(_host.Run("tap later_button"));
         }
 
